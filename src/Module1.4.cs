@@ -126,6 +126,17 @@ internal partial class Module1
         }
     }
 
+    /// <summary>
+    /// Writes the audio request's format, sample rate and channel count into the AudioInfo of the
+    /// audio DataDesc at offset 1336.
+    /// </summary>
+    internal static unsafe void SetRawAudioInfo(UtilPipelineRaw* self, int format, uint sampleRate, uint nchannels)
+    {
+        *(int*)((IntPtr)(void*)self + 1336) = format;
+        *(int*)((IntPtr)(void*)self + 1340) = (int)sampleRate;
+        *(int*)((IntPtr)(void*)self + 1344) = (int)nchannels;
+    }
+
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool WaitBriefly(UtilPipelineRaw* self)
     {

@@ -87,6 +87,8 @@ using System;
     #pragma warning disable 1591
       internal unsafe PXCMAccelerator(PXCBase *instance, bool b_delete):base(instance,b_delete) {}
       internal unsafe PXCAccelerator *QueryInstance() { return (PXCAccelerator*)m_instance; }
+      public unsafe AccelType QueryAccelType() { return QueryInstance()->accelType; }
+      public unsafe Device QueryDevice() { return QueryInstance()->device; }
     #pragma warning restore 1591
     }
 #pragma warning restore 1591

@@ -70,6 +70,27 @@
     #pragma warning disable 1591
         internal unsafe SyncPoint(PXCBase *instance, bool b_delete):base(instance,b_delete){}
         internal unsafe PXCScheduler.SyncPoint *QueryInstance() { return (PXCScheduler.SyncPoint*)m_instance; }
+        public static pxcmStatus SynchronizeEx(SyncPoint[] sps, uint timeout)
+        {
+          uint idx;
+          return SynchronizeEx(sps, out idx, timeout);
+        }
+        /// <summary>
+        /// Waits on each non-null sync point, at most SYNCEX_LIMIT of them, within one timeout for
+        /// them all; idx tells the one whose wait failed.
+        /// </summary>
+        public static unsafe pxcmStatus SynchronizeEx(SyncPoint[] sps, out uint idx, uint timeout)
+        {
+          long deadline = System.Environment.TickCount64 + timeout;
+          idx = 0;
+          for (int i = 0; i < sps.Length && i < SYNCEX_LIMIT; i++) {
+            if (sps[i] == null) continue;
+            uint left = timeout == uint.MaxValue ? timeout : (uint)System.Math.Max(0, deadline - System.Environment.TickCount64);
+            pxcStatus sts = PXCScheduler.SyncPoint.Synchronize(sps[i].QueryInstance(), left);
+            if (sts < 0) { idx = (uint)i; return (pxcmStatus)sts; }
+          }
+          return pxcmStatus.PXCM_STATUS_NO_ERROR;
+        }
     #pragma warning restore 1591
       }
     #pragma warning disable 1591
@@ -79,6 +100,8 @@
       /// </summary>
       internal unsafe PXCMScheduler(PXCBase *instance, bool b_delete):base(instance,b_delete) {}
       internal unsafe PXCScheduler *QueryInstance() { return (PXCScheduler*)m_instance; }
+      public unsafe pxcmStatus QueryPriority(out Priority priority) { priority = QueryInstance()->priority; return pxcmStatus.PXCM_STATUS_NO_ERROR; }
+      public unsafe pxcmStatus SetPriority(Priority priority) { QueryInstance()->priority = priority; return pxcmStatus.PXCM_STATUS_NO_ERROR; }
     #pragma warning restore 1591
     /** @enum Priority
     This enum describes the priority of the async task.

@@ -8,7 +8,7 @@ using System.Runtime.InteropServices;
 /// function pointers written into that object to the virtual On* methods here, so a subclass
 /// handles events by overriding them.
 /// </summary>
-public partial unsafe class UtilMPipeline :IDisposable
+public unsafe partial class UtilMPipeline :IDisposable
 {
     /// <summary>
     /// Owned native object of 10552 bytes; null when NativeModule.New returned null, in which case
@@ -281,4 +281,54 @@ public partial unsafe class UtilMPipeline :IDisposable
     /// SuppressFinalize is also called inside Dispose(true); a second call has no further effect.
     /// </summary>
     public void Dispose() { this.Dispose(true); System.GC.SuppressFinalize(this); }
+
+    /// <summary>
+    /// The n-th stage of the native pipeline (0 Raw, 1 Face, 2 Gesture, 3 Segmentation, 4 Voice):
+    /// each stage's +4 points to the next.
+    /// </summary>
+    internal unsafe void* QueryStage(int n)
+    {
+        byte* stage = (byte*)m_instance;
+        while (n-- > 0) stage = (byte*)*(int*)(stage + 4);
+        return stage;
+    }
+
+    public virtual void EnableImage(PXCMImage.ColorFormat format, uint width, uint height)
+    { Module1.AddRawStreamProfile((UtilPipelineRaw*)QueryStage(0), (int)format, width, height); }
+    public virtual void EnableAudio(PXCMAudio.AudioFormat format, uint sampleRate, uint nchannels)
+    { Module1.SetRawAudioInfo((UtilPipelineRaw*)QueryStage(0), (int)format, sampleRate, nchannels); }
+    public virtual void EnableFaceLocation(int iuid) { Module1.SetModuleIuid((UtilPipelineFace*)QueryStage(1), iuid); }
+    public virtual void EnableFaceLandmark(int iuid) { Module1.SetSecondaryModuleIuid((UtilPipelineFace*)QueryStage(1), iuid); }
+    public virtual void EnableGesture(int iuid) { Module1.SetGestureModuleId((UtilPipelineGesture*)QueryStage(2), iuid); }
+    public virtual void EnableSegmentation(int iuid) { Module1.SetSegmentationModuleId((UtilPipelineSegmentation*)QueryStage(3), iuid); }
+    public virtual void EnableVoiceRecognition(int iuid) { Module1.SetVoiceModuleId((UtilPipelineVoice*)QueryStage(4), iuid); }
+
+    public virtual PXCMSession QuerySession()
+    {
+        PXCSession* session = Module1.GetRawSession((UtilPipelineRaw*)QueryStage(0));
+        return session != null ? new PXCMSession((PXCBase*)session, false) : null;
+    }
+
+    /// <summary>
+    /// The pipeline's own capture, not owned by the wrapper: a UtilMCaptureFile when the pipeline
+    /// reads or records a file.
+    /// </summary>
+    public virtual UtilMCapture QueryCapture()
+    {
+        UtilCapture* capture = Module1.GetRawCapture((UtilPipelineRaw*)QueryStage(0));
+        if (capture == null) return null;
+        return m_strings.Count > 0 ? new UtilMCaptureFile((UtilCaptureFile*)capture, false) : new UtilMCapture(capture, false);
+    }
+
+    /// <summary>
+    /// Runs from Dispose and from the finalizer; a second call finds nothing left to release.
+    /// </summary>
+    internal void ReleaseResources()
+    {
+        FreeDelegates();
+        if (m_instance != null) Module1.ReleaseUtilPipelineX(m_instance);
+        m_instance = null;
+        if (m_strings != null) foreach (IntPtr s in m_strings) Marshal.FreeBSTR(s);
+        m_strings = null;
+    }
 }

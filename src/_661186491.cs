@@ -144,6 +144,13 @@ using System.Runtime.InteropServices;
         /// </summary>
         internal unsafe Device(PXCBase *instance, bool b_delete):base(instance,b_delete) {}
         internal unsafe PXCCapture.Device *QueryInstance() { return (PXCCapture.Device*)m_instance; }
+        public unsafe pxcmStatus CreateStream(UInt32 sidx, int cuid, out PXCMBase stream)
+        {
+          void* p;
+          pxcStatus sts = PXCCapture.Device.CreateStream(QueryInstance(), sidx, cuid, &p);
+          stream = CreateWrapper(cuid, sts, (PXCBase*)p);
+          return (pxcmStatus)sts;
+        }
     #pragma warning restore 1591
       }
     #pragma warning disable 1591

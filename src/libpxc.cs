@@ -112,6 +112,9 @@ public partial class PXCMFaceAnalysis: PXCMBase {
         }
         internal unsafe Landmark(PXCBase* instance,Boolean b_delete):base(instance,b_delete){}
         internal unsafe PXCFaceAnalysis.Landmark* QueryInstance() {return (PXCFaceAnalysis.Landmark*)m_instance;}
+        public virtual unsafe pxcmStatus QueryLandmarkData(int fid,Label landmark,uint idx,out LandmarkData data){
+            fixed (LandmarkData* p=&data) return (pxcmStatus)PXCFaceAnalysis.Landmark.QueryLandmarkData(QueryInstance(),fid,landmark,idx,p);
+        }
         public static int CUID=1380795468;
     }
 
@@ -148,6 +151,13 @@ public partial class PXCMMetadata : PXCMBase {
     }
     internal unsafe PXCMMetadata(PXCBase* instance,Boolean b_delete):base(instance,b_delete){}
     internal unsafe PXCMetadata* QueryInstance() {return (PXCMetadata*)m_instance;}
+    public unsafe int QueryUID() {return QueryInstance()->uid;}
+    public unsafe pxcmStatus CreateSerializable(int id,int cuid,out PXCMBase instance) {
+        PXCBase* p;
+        pxcStatus sts=PXCMetadata.CreateSerializable(QueryInstance(),id,cuid,&p);
+        instance=CreateWrapper(cuid,sts,p);
+        return (pxcmStatus)sts;
+    }
     public static int CUID=1647936547;
 }
 
@@ -173,6 +183,12 @@ public partial class PXCMPowerState : PXCMBase {
     }
     internal unsafe PXCMPowerState(PXCBase* instance,Boolean b_delete):base(instance,b_delete){}
     internal unsafe PXCPowerState* QueryInstance() {return (PXCPowerState*)m_instance;}
+    public unsafe pxcmStatus SetState(State state) {QueryInstance()->state=state;return pxcmStatus.PXCM_STATUS_NO_ERROR;}
+    public unsafe pxcmStatus QueryState(out State state,out State istate) {
+        state=QueryInstance()->state;
+        istate=QueryInstance()->istate;
+        return pxcmStatus.PXCM_STATUS_NO_ERROR;
+    }
     public static int CUID=1196250960; 
 }
 
@@ -273,6 +289,7 @@ public partial class PXCMVoiceRecognition : PXCMBase {
             m_alert_handler_unmanaged=null;
     }
     internal unsafe PXCVoiceRecognition* QueryInstance() {return (PXCVoiceRecognition*)m_instance;}
+    public unsafe pxcmStatus ProcessAudioEOS() {return (pxcmStatus)PXCVoiceRecognition.ProcessAudioEOS(QueryInstance());}
     public static int CUID=-2146187993;
     /// <summary>
     /// Repeat calls do nothing, because the GC handle is checked with IsAllocated and the native
@@ -459,6 +476,28 @@ public unsafe partial class UtilMCapture : System.IDisposable {
         System.GC.SuppressFinalize(this);
     }
     internal UtilCapture* QueryInstance() { return m_instance; }
+    ~UtilMCapture() { Dispose(false); }
+    public PXCMCapture QueryCapture() {
+        PXCCapture* p=Module1.GetCaptureInstance(m_instance);
+        return p!=null ? new PXCMCapture((PXCBase*)p,false) : null;
+    }
+    public PXCMCapture.Device QueryDevice() {
+        PXCCapture.Device* p=Module1.GetCaptureDevice(m_instance);
+        return p!=null ? new PXCMCapture.Device((PXCBase*)p,false) : null;
+    }
+    public PXCMCapture.AudioStream QueryAudioStream() {
+        PXCCapture.AudioStream* p=Module1.GetCaptureAudioStream(m_instance);
+        return p!=null ? new PXCMCapture.AudioStream((PXCBase*)p,false) : null;
+    }
+    /// <summary>
+    /// Releases the native UtilCapture when this wrapper owns it, and the name filter, once.
+    /// </summary>
+    private void DisposeUnmanaged() {
+        if (m_instance!=null && m_instance_delete) Module1.ReleaseUtilCapture(m_instance);
+        m_instance=null;
+        if (m_name_filter!=IntPtr.Zero) Marshal.FreeBSTR(m_name_filter);
+        m_name_filter=IntPtr.Zero;
+    }
     /// <summary>
     /// The handlers run the same release whether disposing or finalizing, since only unmanaged
     /// resources are involved.
@@ -475,6 +514,17 @@ public unsafe partial class UtilMCapture : System.IDisposable {
 }
 public unsafe partial class UtilMCaptureFile : UtilMCapture {
     internal UtilMCaptureFile(UtilCaptureFile* instance,Boolean b_delete):base((UtilCapture*)instance,b_delete){}
+    internal new UtilCaptureFile* QueryInstance() { return (UtilCaptureFile*)m_instance; }
+    public void SetMask(PXCMImage.ImageType types) { Module1.SetCaptureFileMask(QueryInstance(),(int)types); }
+    public void SetRealtime(Boolean realtime) { Module1.SetCaptureFileRealtime(QueryInstance(),realtime); }
+    public void SetPause(Boolean pause) {
+        UtilCaptureFile.DiskIO* diskIO=Module1.GetCaptureFileDiskIO(QueryInstance());
+        if (diskIO!=null) Module1.SetPauseState(diskIO,pause?1:0);
+    }
+    public void SetPosition(int frame) { Module1.SeekRecordedFrame(QueryInstance(),frame); }
+    public int QueryPosition() { return Module1.GetRecordedFrameIndex(QueryInstance()); }
+    public void SetTimePosition(ulong ts) { Module1.SeekRecordedTimestamp(QueryInstance(),ts); }
+    public ulong QueryTimePosition() { return Module1.GetRecordedTimestamp(QueryInstance()); }
     public virtual PXCMImage.ImageType mask {
         set {SetMask(value);}
     }
