@@ -1,14 +1,25 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using Xunit;
 
-public unsafe class RecordingTests
+public unsafe class RecordingTests : IDisposable
 {
     static readonly ulong[] Stamps = { 1000, 2000, 3000, 4000, 5000 };
+    readonly List<string> m_files = new List<string>();
+
+    public void Dispose() { foreach (string path in m_files) File.Delete(path); }
+
+    string TempFile()
+    {
+        m_files.Add(Path.GetTempFileName());
+        return m_files[m_files.Count - 1];
+    }
 
     /// <summary>Records a frame of each time stamp through the pipeline's DiskIO.</summary>
-    static string Record(params ulong[] stamps)
+    string Record(params ulong[] stamps)
     {
-        string path = Path.GetTempFileName();
+        string path = TempFile();
         using (UtilMPipeline pp = new UtilMPipeline(path, true))
         {
             UtilCaptureFile.DiskIO* diskIO = Module1.GetCaptureFileDiskIO(((UtilMCaptureFile)pp.capture).QueryInstance());
@@ -86,7 +97,7 @@ public unsafe class RecordingTests
     [Fact]
     public void AFileThatIsNotARecordingReadsAsNoFile()
     {
-        string path = Path.GetTempFileName();
+        string path = TempFile();
         File.WriteAllText(path, "not a recording");
         using (UtilMPipeline pp = new UtilMPipeline(path))
         {
