@@ -797,36 +797,34 @@ internal partial class Module1
             bxi(diskIO);
             return false;
         }
-        int count = IndexDiskFrames(diskIO, null);
-        *(int*)((nint)diskIO + 24) = (int)@new((uint)(16 * count));
-        *(int*)((nint)diskIO + 28) = IndexDiskFrames(diskIO, (long*)*(int*)((nint)diskIO + 24));
+        IndexDiskFrames(diskIO);
         bya((uint)diskIO, 0);
         return true;
     }
 
     /// <summary>
-    /// Walks the records after the header and counts the frames; with an index, notes each frame's
-    /// position and time stamp in it.
+    /// Walks the records after the header once and notes each frame's position and time stamp in
+    /// the index at +24 (grown as a vector of 16-byte entries), and their count at +28.
     /// </summary>
-    internal static unsafe int IndexDiskFrames(UtilCaptureFile.DiskIO* diskIO, long* index)
+    internal static unsafe void IndexDiskFrames(UtilCaptureFile.DiskIO* diskIO)
     {
-        int count = 0;
+        int* index = stackalloc int[3];
+        index[0] = index[1] = index[2] = 0;
         byte* record = stackalloc byte[16];
         SeekDiskPosition(diskIO, 128ul);
         while (bxy(diskIO, record, 16u) == 16)
         {
             if (*(int*)record >= 0)
             {
-                if (index != null)
-                {
-                    index[2 * count] = *(long*)diskIO - 16;
-                    index[2 * count + 1] = *(long*)(record + 8);
-                }
-                count++;
+                if (index[1] == index[2]) ReserveElements(index, 1u, 16u);
+                *(long*)index[1] = *(long*)diskIO - 16;
+                *(long*)(index[1] + 8) = *(long*)(record + 8);
+                index[1] += 16;
             }
             AdvanceDiskPosition(diskIO, *(int*)(record + 4));
         }
-        return count;
+        *(int*)((nint)diskIO + 24) = index[0];
+        *(int*)((nint)diskIO + 28) = (index[1] - index[0]) / 16;
     }
 
     /// <summary>
