@@ -52,7 +52,7 @@ internal partial class Module1
 
 	internal unsafe static std.TreeIteratorBase* InitIteratorFromNode(std.TreeIteratorBase* self, std.UIntTreeValue._Node* _Pnode, std.UIntTreeBase* _Plist)
 	{
-		*(std.UIntTreeValue._Node**)self = _Pnode;
+		*(int*)self = (int)_Pnode;
 		return self;
 	}
 
@@ -67,14 +67,14 @@ internal partial class Module1
 
 	internal unsafe static std.Int64PairIterator* InitIteratorFromPointer(std.Int64PairIterator* self, std.Int64Pair* _Parg, std._Container_base0* _Pvector)
 	{
-		*(std.Int64Pair**)self = _Parg;
+		*(int*)self = (int)_Parg;
 		return self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool AreIteratorsEqual(std.Int64PairIterator* self, std.Int64PairIterator* _Right)
 	{
-		return *(std.Int64Pair**)self == *(std.Int64Pair**)_Right;
+		return *(int*)self == *(int*)_Right;
 	}
 
 	/// <summary>
@@ -89,8 +89,8 @@ internal partial class Module1
 		{
 			do
 			{
-				FreeTreeNodes(self, *(std.IntTreeValue._Node**)((byte*)next + 8));
-				next = *(std.IntTreeValue._Node**)next;
+				FreeTreeNodes(self, (std.IntTreeValue._Node*)(*(int*)((byte*)next + 8)));
+				next = (std.IntTreeValue._Node*)(*(int*)next);
 				// The current node is deleted only after both of its links have been read, because
 				// its memory is gone after this call.
 				delete((void*)_Rootnode);
@@ -131,8 +131,8 @@ internal partial class Module1
 		{
 			do
 			{
-				FreeMapNodes(self, *(std.UIntTreeValue._Node**)((byte*)next + 8));
-				next = *(std.UIntTreeValue._Node**)next;
+				FreeMapNodes(self, (std.UIntTreeValue._Node*)(*(int*)((byte*)next + 8)));
+				next = (std.UIntTreeValue._Node*)(*(int*)next);
 				delete((void*)_Rootnode);
 				_Rootnode = next;
 			}
@@ -1205,7 +1205,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static PXCImage** GetImageArray(PointerVector* self)
 	{
-		return *(PXCImage***)self;
+		return (PXCImage**)(*(int*)self);
 	}
 
 	/// <summary>
