@@ -26,12 +26,12 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// The left child is at offset 4 and the right child at offset 8. Offset 0 holds the link that
-	/// FreeMapNodes follows in its loop.
+	/// The left child is at offset 0, the link that FreeMapNodes follows in its loop, and the right
+	/// child at offset 8.
 	/// </summary>
 	internal unsafe static std.UIntTreeValue._Node** GetLeftChildLink(std.UIntTreeValue._Node* _Pnode)
 	{
-		return (std.UIntTreeValue._Node**)((byte*)_Pnode + 4);
+		return (std.UIntTreeValue._Node**)_Pnode;
 	}
 
 	internal unsafe static std.UIntTreeValue._Node** GetRightChildLink(std.UIntTreeValue._Node* _Pnode)
