@@ -31,12 +31,12 @@ internal partial class Module1
         NativeModule.Delete((void*)ptr);
     }
 
-    internal static unsafe void* dbx(uint size)
+    internal static unsafe void* AllocateMemory(uint size)
     {
         return @new(size);
     }
 
-    internal static unsafe void dbw(uint ptr)
+    internal static unsafe void FreeMemory(uint ptr)
     {
         delete((void*)ptr);
     }
@@ -44,14 +44,14 @@ internal partial class Module1
     /// <summary>
     /// This build keeps no iterator lists, so there is nothing to orphan before a block is freed.
     /// </summary>
-    internal static unsafe void dbu(std._Container_base0* c)
+    internal static unsafe void OrphanAllIterators(std._Container_base0* c)
     {
     }
 
     /// <summary>
     /// Nor any iterator lists to swap when a block moves from _Right to c.
     /// </summary>
-    internal static unsafe void dbv(std._Container_base0* c, std._Container_base0* _Right)
+    internal static unsafe void SwapIteratorLists(std._Container_base0* c, std._Container_base0* _Right)
     {
     }
 
@@ -71,7 +71,7 @@ internal partial class Module1
         *(int*)c = 0;
     }
 
-    internal static unsafe void cim(std.kb* c)
+    internal static unsafe void ClearNodePointer(std.kb* c)
     {
         *(int*)c = 0;
     }
@@ -89,28 +89,28 @@ internal partial class Module1
         return @new(n * size);
     }
 
-    internal static unsafe uint* ckt(uint _Count, int _Ptr) { return (uint*)AllocateElements(_Count, 4u); }
+    internal static unsafe uint* AllocateUIntMemory(uint _Count, int _Ptr) { return (uint*)AllocateElements(_Count, 4u); }
 
-    internal static unsafe uint** cla(uint _Count, int _Ptr) { return (uint**)AllocateElements(_Count, 4u); }
+    internal static unsafe uint** AllocateUIntPointerMemory(uint _Count, int _Ptr) { return (uint**)AllocateElements(_Count, 4u); }
 
-    internal static unsafe PXCCapture.VideoStream.ProfileInfo* clb(uint _Count, int _Ptr) { return (PXCCapture.VideoStream.ProfileInfo*)AllocateElements(_Count, 68u); }
+    internal static unsafe PXCCapture.VideoStream.ProfileInfo* AllocateVideoProfileMemory(uint _Count, int _Ptr) { return (PXCCapture.VideoStream.ProfileInfo*)AllocateElements(_Count, 68u); }
 
-    internal static unsafe PXCCapture.AudioStream.ProfileInfo* clc(uint _Count, int _Ptr) { return (PXCCapture.AudioStream.ProfileInfo*)AllocateElements(_Count, 64u); }
+    internal static unsafe PXCCapture.AudioStream.ProfileInfo* AllocateAudioProfileMemory(uint _Count, int _Ptr) { return (PXCCapture.AudioStream.ProfileInfo*)AllocateElements(_Count, 64u); }
 
-    internal static unsafe PXCCapture.Device.StreamInfo* cld(uint _Count, int _Ptr) { return (PXCCapture.Device.StreamInfo*)AllocateElements(_Count, 32u); }
+    internal static unsafe PXCCapture.Device.StreamInfo* AllocateStreamInfoMemory(uint _Count, int _Ptr) { return (PXCCapture.Device.StreamInfo*)AllocateElements(_Count, 32u); }
 
-    internal static unsafe PXCCapture.DeviceInfo* cle(uint _Count, int _Ptr) { return (PXCCapture.DeviceInfo*)AllocateElements(_Count, 1056u); }
+    internal static unsafe PXCCapture.DeviceInfo* AllocateDeviceInfoMemory(uint _Count, int _Ptr) { return (PXCCapture.DeviceInfo*)AllocateElements(_Count, 1056u); }
 
-    internal static unsafe std.jh* clf(uint _Count, int _Ptr) { return (std.jh*)AllocateElements(_Count, 16u); }
+    internal static unsafe std.jh* AllocateSampleEntryMemory(uint _Count, int _Ptr) { return (std.jh*)AllocateElements(_Count, 16u); }
 
     /// <summary>
     /// Int set nodes: links at 0, 4, 8, the key at 12, colour and is-nil bytes at 16 and 17.
     /// </summary>
-    internal static unsafe std.ju._Node* cli(uint _Count, int _Ptr) { return (std.ju._Node*)AllocateElements(_Count, 20u); }
+    internal static unsafe std.ju._Node* AllocateIntTreeNodeMemory(uint _Count, int _Ptr) { return (std.ju._Node*)AllocateElements(_Count, 20u); }
 
-    internal static unsafe WideString* cxk(uint _Count, int _Ptr) { return (WideString*)AllocateElements(_Count, 28u); }
+    internal static unsafe WideString* AllocateWideStringMemory(uint _Count, int _Ptr) { return (WideString*)AllocateElements(_Count, 28u); }
 
-    internal static unsafe char* cxl(uint _Count, int _Ptr) { return (char*)AllocateElements(_Count, 2u); }
+    internal static unsafe char* AllocateCharMemory(uint _Count, int _Ptr) { return (char*)AllocateElements(_Count, 2u); }
 
     /// <summary>
     /// Uint-pair map nodes: links at 0, 4, 8, the pair at 12, colour and is-nil bytes at 20 and 21.
@@ -155,15 +155,15 @@ internal partial class Module1
         *(int*)((byte*)v + 8) = (int)(block + grown * size);
     }
 
-    internal static unsafe void ayh(std.NodeSlot* c, uint _Count) { ReserveElements(c, _Count, 4u); }
+    internal static unsafe void ReserveInts(std.NodeSlot* c, uint _Count) { ReserveElements(c, _Count, 4u); }
 
-    internal static unsafe void ayj(std.AudioDescVector* c, uint _Count) { ReserveElements(c, _Count, 4u); }
+    internal static unsafe void ReserveAudioDescs(std.AudioDescVector* c, uint _Count) { ReserveElements(c, _Count, 4u); }
 
     internal static unsafe void ReserveDataDescs(std.DataDescVector* c, uint _Count) { ReserveElements(c, _Count, 4u); }
 
-    internal static unsafe void cdl(std.jg* c, uint _Count) { ReserveElements(c, _Count, 16u); }
+    internal static unsafe void ReserveSampleEntries(std.jg* c, uint _Count) { ReserveElements(c, _Count, 16u); }
 
-    internal static unsafe void cys(WideStringVector* c, uint _Count) { ReserveElements(c, _Count, 28u); }
+    internal static unsafe void ReserveWideStrings(WideStringVector* c, uint _Count) { ReserveElements(c, _Count, 28u); }
 
     // The copies below construct plain records in place and return the end of the destination.
     internal static unsafe PXCCapture.VideoStream.ProfileInfo* UninitializedCopyVideoProfiles(PXCCapture.VideoStream.ProfileInfo* _First, PXCCapture.VideoStream.ProfileInfo* _Last, PXCCapture.VideoStream.ProfileInfo* _Dest, std.Allocator* _Al, int _Hint, std._Nonscalar_ptr_iterator_tag _Tag)
@@ -199,7 +199,7 @@ internal partial class Module1
     /// <summary>
     /// Builds a copy of each 28-byte string in the raw storage at _Dest.
     /// </summary>
-    internal static unsafe WideString* cxp(WideString* _First, WideString* _Last, WideString* _Dest, WideStringAllocator* _Al, std._Nonscalar_ptr_iterator_tag _Tag)
+    internal static unsafe WideString* UninitializedCopyStrings(WideString* _First, WideString* _Last, WideString* _Dest, WideStringAllocator* _Al, std._Nonscalar_ptr_iterator_tag _Tag)
     {
         for (; _First != _Last; _First = (WideString*)((byte*)_First + 28), _Dest = (WideString*)((byte*)_Dest + 28))
         {
@@ -212,7 +212,7 @@ internal partial class Module1
     /// Destroys the 24-byte containers between two addresses: each one's blocks (the map at +4
     /// holds +8 of them) and its map are freed, and it is left empty.
     /// </summary>
-    internal static unsafe void btf(int _First, int _Last, std.gm* _Al, std._Nonscalar_ptr_iterator_tag _Tag)
+    internal static unsafe void DestroyBufferRange(int _First, int _Last, std.gm* _Al, std._Nonscalar_ptr_iterator_tag _Tag)
     {
         for (int c = _First; c != _Last; c += 24)
         {
@@ -237,7 +237,7 @@ internal partial class Module1
     /// two 4-byte elements to a block (DecrementContainerSize wraps at twice the map size), and
     /// wraps around the map.
     /// </summary>
-    internal static unsafe uint* bpo(std.fo* c)
+    internal static unsafe uint* BufferPositionElement(std.fo* c)
     {
         int container = *(int*)c;
         uint index = (uint)*(int*)((byte*)c + 8);
@@ -377,7 +377,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe std.IntTreeValue._Node* BuyIntNode(std.IntTreeNodeSource* self, int* _Val)
     {
-        byte* node = (byte*)cli(1u, 0);
+        byte* node = (byte*)AllocateIntTreeNodeMemory(1u, 0);
         int head = *(int*)((byte*)self + 4);
         *(int*)node = *(int*)(node + 4) = *(int*)(node + 8) = head;
         *(int*)(node + 12) = *_Val;
@@ -415,12 +415,12 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe std.ju._Node* cgl(std.ji* tree, int* _Keyval)
+    internal static unsafe std.ju._Node* FindIntTreeNode(std.ji* tree, int* _Keyval)
     {
         return (std.ju._Node*)FindTreeNode(tree, *_Keyval, 16, false);
     }
 
-    internal static unsafe std.jz._Node* cgs(std.jj* map, uint* _Keyval)
+    internal static unsafe std.jz._Node* FindMapNode(std.jj* map, uint* _Keyval)
     {
         return (std.jz._Node*)FindTreeNode(map, *(int*)_Keyval, 20, true);
     }
@@ -430,7 +430,7 @@ internal partial class Module1
     /// walk is FreeMapNodes' (right subtree by recursion, left chain by the loop, up to the is-nil
     /// byte at +21), with the links read from their 4-byte slots.
     /// </summary>
-    internal static unsafe void cck(std.jj* map)
+    internal static unsafe void ReleaseMapNodes(std.jj* map)
     {
         int head = *(int*)((byte*)map + 4);
         if (head != 0)
@@ -485,7 +485,7 @@ internal partial class Module1
     /// <summary>
     /// Assigns count characters of _Right from _Roff (all up to its end for uint.MaxValue).
     /// </summary>
-    internal static unsafe WideString* cvq(WideString* self, WideString* _Right, uint _Roff, uint _Count)
+    internal static unsafe WideString* AssignChars(WideString* self, WideString* _Right, uint _Roff, uint _Count)
     {
         uint size = (uint)*(int*)((byte*)_Right + 16);
         if (size < _Roff)
@@ -497,7 +497,7 @@ internal partial class Module1
             _Count = size - _Roff;
         }
         char* chars = 8u <= (uint)*(int*)((byte*)_Right + 20) ? (char*)*(int*)_Right : (char*)_Right;
-        return cvq(self, chars + _Roff, _Count);
+        return AssignChars(self, chars + _Roff, _Count);
     }
 
     /// <summary>
@@ -505,7 +505,7 @@ internal partial class Module1
     /// otherwise a text past the capacity at +20 gets a new heap block (capacity at least 15 and
     /// half again the old one), and the length at +16 and terminator are set by ResizeString.
     /// </summary>
-    internal static unsafe WideString* cvq(WideString* self, char* _Ptr, uint _Count)
+    internal static unsafe WideString* AssignChars(WideString* self, char* _Ptr, uint _Count)
     {
         uint capacity = (uint)*(int*)((byte*)self + 20);
         uint size = (uint)*(int*)((byte*)self + 16);
@@ -524,7 +524,7 @@ internal partial class Module1
                 throw new ArgumentOutOfRangeException(nameof(_Count), "string too long");
             }
             uint grown = (_Count | 7u) < capacity + (capacity >> 1) ? capacity + (capacity >> 1) : _Count | 7u;
-            char* block = cxl(grown + 1u, 0);
+            char* block = AllocateCharMemory(grown + 1u, 0);
             if (8u <= capacity)
             {
                 delete(*(int*)self);
@@ -541,7 +541,7 @@ internal partial class Module1
     /// <summary>
     /// Releases each non-null pointer of the array at +0 (+8 of them) and clears its slot.
     /// </summary>
-    internal static unsafe void csx(PointerVector* self)
+    internal static unsafe void ReleasePointers(PointerVector* self)
     {
         int* items = (int*)*(int*)self;
         for (int i = 0; items != null && i < *(int*)((byte*)self + 8); i++)
@@ -557,7 +557,7 @@ internal partial class Module1
     /// <summary>
     /// The exception keeps its message at +4 and, in the byte at +8, whether it owns it.
     /// </summary>
-    internal static unsafe void dcb(exception* self)
+    internal static unsafe void DestroyException(exception* self)
     {
         if (*((byte*)self + 8) != 0)
         {
@@ -570,7 +570,7 @@ internal partial class Module1
     /// <summary>
     /// The locale object counts its references at +4, after its vtable.
     /// </summary>
-    internal static unsafe void dck(int _Ptr)
+    internal static unsafe void IncrementLocaleRef(int _Ptr)
     {
         if (_Ptr != 0)
         {
@@ -680,7 +680,7 @@ internal partial class Module1
         return pxcStatus.PXC_STATUS_ITEM_UNAVAILABLE;
     }
 
-    internal static unsafe pxcStatus aru(UtilCapture* self, PXCCapture.VideoStream.DataDesc* inputs)
+    internal static unsafe pxcStatus LocateStreams(UtilCapture* self, PXCCapture.VideoStream.DataDesc* inputs)
     {
         for (int i = 0; i < 4; i++)
         {
@@ -692,35 +692,35 @@ internal partial class Module1
         return pxcStatus.PXC_STATUS_NO_ERROR;
     }
 
-    internal static unsafe pxcStatus aru(UtilCapture* self, PXCCapture.AudioStream.DataDesc* inputs)
+    internal static unsafe pxcStatus LocateStreams(UtilCapture* self, PXCCapture.AudioStream.DataDesc* inputs)
     {
         return LocateStream(self, PXCMCapture.AudioStream.CUID, (byte*)inputs);
     }
 
-    internal static unsafe pxcStatus aru(UtilCapture* self, std.DataDescVector* vinputs)
+    internal static unsafe pxcStatus LocateStreams(UtilCapture* self, std.DataDescVector* vinputs)
     {
         for (int p = *(int*)vinputs; p != *(int*)((nint)vinputs + 4); p += 4)
         {
-            pxcStatus sts = aru(self, (PXCCapture.VideoStream.DataDesc*)*(int*)p);
+            pxcStatus sts = LocateStreams(self, (PXCCapture.VideoStream.DataDesc*)*(int*)p);
             if (sts < 0) return sts;
         }
         return pxcStatus.PXC_STATUS_NO_ERROR;
     }
 
-    internal static unsafe pxcStatus aru(UtilCapture* self, std.AudioDescVector* ainputs)
+    internal static unsafe pxcStatus LocateStreams(UtilCapture* self, std.AudioDescVector* ainputs)
     {
         for (int p = *(int*)ainputs; p != *(int*)((nint)ainputs + 4); p += 4)
         {
-            pxcStatus sts = aru(self, (PXCCapture.AudioStream.DataDesc*)*(int*)p);
+            pxcStatus sts = LocateStreams(self, (PXCCapture.AudioStream.DataDesc*)*(int*)p);
             if (sts < 0) return sts;
         }
         return pxcStatus.PXC_STATUS_NO_ERROR;
     }
 
-    internal static unsafe pxcStatus aru(UtilCapture* self, std.DataDescVector* vinputs, std.AudioDescVector* ainputs)
+    internal static unsafe pxcStatus LocateStreams(UtilCapture* self, std.DataDescVector* vinputs, std.AudioDescVector* ainputs)
     {
-        pxcStatus sts = aru(self, vinputs);
-        return sts < 0 ? sts : aru(self, ainputs);
+        pxcStatus sts = LocateStreams(self, vinputs);
+        return sts < 0 ? sts : LocateStreams(self, ainputs);
     }
 
     /// <summary>
@@ -794,11 +794,11 @@ internal partial class Module1
         if (recording) return true;
         if (*(long*)diskIO != 128L || *(int*)header != RecordingMagic)
         {
-            bxi(diskIO);
+            CloseDiskIO(diskIO);
             return false;
         }
         IndexDiskFrames(diskIO);
-        bya((uint)diskIO, 0);
+        SeekDiskFrame((uint)diskIO, 0);
         return true;
     }
 
@@ -812,7 +812,7 @@ internal partial class Module1
         index[0] = index[1] = index[2] = 0;
         byte* record = stackalloc byte[16];
         SeekDiskPosition(diskIO, 128ul);
-        while (bxy(diskIO, record, 16u) == 16)
+        while (TransferDiskBytes(diskIO, record, 16u) == 16)
         {
             if (*(int*)record >= 0)
             {
@@ -831,7 +831,7 @@ internal partial class Module1
     /// Moves n bytes between memory and the file at the current position, reading when playing
     /// and writing when recording, and moves the position by the bytes moved.
     /// </summary>
-    internal static unsafe int bxy(UtilCaptureFile.DiskIO* diskIO, void* buffer, uint n)
+    internal static unsafe int TransferDiskBytes(UtilCaptureFile.DiskIO* diskIO, void* buffer, uint n)
     {
         int file = *(int*)((nint)diskIO + 8);
         long position;
@@ -843,7 +843,7 @@ internal partial class Module1
         return (int)moved;
     }
 
-    internal static unsafe void bxi(UtilCaptureFile.DiskIO* diskIO)
+    internal static unsafe void CloseDiskIO(UtilCaptureFile.DiskIO* diskIO)
     {
         CloseHandle(*(int*)((nint)diskIO + 8));
         delete((void*)*(int*)((nint)diskIO + 24));
@@ -854,7 +854,7 @@ internal partial class Module1
     /// <summary>
     /// Goes to frame n, held within the recorded frames.
     /// </summary>
-    internal static unsafe void bya(uint diskHandle, int frame)
+    internal static unsafe void SeekDiskFrame(uint diskHandle, int frame)
     {
         int count = *(int*)((nint)diskHandle + 28);
         if (count == 0) return;
@@ -865,19 +865,19 @@ internal partial class Module1
     /// <summary>
     /// Goes to the first frame at or after the time stamp; the last frame when all are earlier.
     /// </summary>
-    internal static unsafe void byb(uint diskHandle, ulong ts)
+    internal static unsafe void SeekDiskTimestamp(uint diskHandle, ulong ts)
     {
         int count = *(int*)((nint)diskHandle + 28);
         long* index = (long*)*(int*)((nint)diskHandle + 24);
         int frame = 0;
         while (frame < count - 1 && (ulong)index[2 * frame + 1] < ts) frame++;
-        bya(diskHandle, frame);
+        SeekDiskFrame(diskHandle, frame);
     }
 
     /// <summary>
     /// The current frame: the last one that starts at or before the position.
     /// </summary>
-    internal static unsafe int byc(uint diskHandle)
+    internal static unsafe int GetDiskFrameIndex(uint diskHandle)
     {
         long* index = (long*)*(int*)((nint)diskHandle + 24);
         int frame = *(int*)((nint)diskHandle + 28) - 1;
@@ -888,7 +888,7 @@ internal partial class Module1
     internal static unsafe ulong GetDiskFrameTimestamp(uint diskHandle)
     {
         if (*(int*)((nint)diskHandle + 28) == 0) return 0ul;
-        return (ulong)((long*)*(int*)((nint)diskHandle + 24))[2 * byc(diskHandle) + 1];
+        return (ulong)((long*)*(int*)((nint)diskHandle + 24))[2 * GetDiskFrameIndex(diskHandle) + 1];
     }
 
     internal static unsafe ulong GetRecordedTimestamp(UtilCaptureFile* captureFile)
@@ -922,7 +922,7 @@ internal partial class Module1
     /// After the streams are located for a recording: writes a record of stream index -1 holding
     /// the device's DeviceInfo and the StreamInfo of each of its streams.
     /// </summary>
-    internal static unsafe void caw(UtilCaptureFile* captureFile)
+    internal static unsafe void WriteDeviceRecord(UtilCaptureFile* captureFile)
     {
         UtilCaptureFile.DiskIO* diskIO = GetCaptureFileDiskIO(captureFile);
         PXCCapture.Device* device = GetCaptureDevice((UtilCapture*)captureFile);
@@ -934,13 +934,13 @@ internal partial class Module1
         *(int*)record = -1;
         *((int*)record + 1) = 1056 + 32 * streams;
         record[1] = 0L;
-        bxy(diskIO, record, 16u);
+        TransferDiskBytes(diskIO, record, 16u);
         PXCCapture.QueryDevice(GetCaptureInstance((UtilCapture*)captureFile), 0u, (PXCCapture.DeviceInfo*)info);
-        bxy(diskIO, info, 1056u);
+        TransferDiskBytes(diskIO, info, 1056u);
         for (uint sidx = 0u; sidx < (uint)streams; sidx++)
         {
             PXCCapture.Device.QueryStream(device, sidx, (PXCCapture.Device.StreamInfo*)info);
-            bxy(diskIO, info, 32u);
+            TransferDiskBytes(diskIO, info, 32u);
         }
     }
 
@@ -961,7 +961,7 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe CapturePlayback.DevicePlayback* dcg(CapturePlayback.DevicePlayback* self, CapturePlayback* playback, int didx, int file)
+    internal static unsafe CapturePlayback.DevicePlayback* ConstructDevicePlayback(CapturePlayback.DevicePlayback* self, CapturePlayback* playback, int didx, int file)
     {
         return (CapturePlayback.DevicePlayback*)ConstructDeviceImpl((UtilCaptureImpl.DeviceImpl*)self, (UtilCaptureImpl*)playback, didx, file);
     }
@@ -969,7 +969,7 @@ internal partial class Module1
     /// <summary>
     /// A wave file's device: one audio stream, and the event that tells of delivered samples.
     /// </summary>
-    internal static unsafe WaveFilePlayback.DevicePlayback* dci(WaveFilePlayback.DevicePlayback* self, WaveFilePlayback* playback, int didx, int file)
+    internal static unsafe WaveFilePlayback.DevicePlayback* ConstructWaveDevicePlayback(WaveFilePlayback.DevicePlayback* self, WaveFilePlayback* playback, int didx, int file)
     {
         ConstructDeviceImpl((UtilCaptureImpl.DeviceImpl*)self, (UtilCaptureImpl*)playback, didx, file);
         PXCMCapture.Device.StreamInfo* info = (PXCMCapture.Device.StreamInfo*)@new(32u);
@@ -980,7 +980,7 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe WaveFilePlayback.AudioStreamPlayback* cap(WaveFilePlayback.AudioStreamPlayback* self, WaveFilePlayback.DevicePlayback* device, int sidx)
+    internal static unsafe WaveFilePlayback.AudioStreamPlayback* ConstructWaveAudioStream(WaveFilePlayback.AudioStreamPlayback* self, WaveFilePlayback.DevicePlayback* device, int sidx)
     {
         *(int*)((nint)self + 4) = (int)device;
         *(int*)((nint)self + 8) = sidx;
@@ -991,7 +991,7 @@ internal partial class Module1
     /// <summary>
     /// Hands the sample to the context waiting on stream sidx.
     /// </summary>
-    internal static unsafe void bka(UtilCaptureImpl.DeviceImpl* device, uint sidx, UtilCaptureImpl.DeviceImpl.SampleContext* context)
+    internal static unsafe void DeliverDeviceSample(UtilCaptureImpl.DeviceImpl* device, uint sidx, UtilCaptureImpl.DeviceImpl.SampleContext* context)
     {
         *(int*)((nint)device + 44 + 4 * (int)sidx) = (int)context;
     }
@@ -999,20 +999,20 @@ internal partial class Module1
     /// <summary>
     /// Once the device is ready no context waits any more.
     /// </summary>
-    internal static unsafe void bjv(UtilCaptureImpl.DeviceImpl* device)
+    internal static unsafe void SignalDeviceReady(UtilCaptureImpl.DeviceImpl* device)
     {
         new Span<byte>((byte*)device + 44, 16).Clear();
     }
 
-    internal static unsafe void bjf(UtilCaptureImpl.VideoStreamImpl* stream)
+    internal static unsafe void ReleaseVideoStreamImpl(UtilCaptureImpl.VideoStreamImpl* stream)
     {
-        bjh((UtilCaptureImpl.AudioStreamImpl*)stream);
+        ReleaseAudioStreamImpl((UtilCaptureImpl.AudioStreamImpl*)stream);
     }
 
     /// <summary>
     /// A stream gives back its reference on the device.
     /// </summary>
-    internal static unsafe void bjh(UtilCaptureImpl.AudioStreamImpl* stream)
+    internal static unsafe void ReleaseAudioStreamImpl(UtilCaptureImpl.AudioStreamImpl* stream)
     {
         if (*(int*)((nint)stream + 4) != 0) System.Threading.Interlocked.Decrement(ref *(int*)(*(int*)((nint)stream + 4) + 32));
     }
@@ -1020,7 +1020,7 @@ internal partial class Module1
     /// <summary>
     /// Frees the DeviceInfo vector at +16 and closes the file a playback reads.
     /// </summary>
-    internal static unsafe void bla(UtilCaptureImpl* capture)
+    internal static unsafe void ReleaseUtilCaptureImpl(UtilCaptureImpl* capture)
     {
         delete((void*)*(int*)((nint)capture + 16));
         new Span<byte>((byte*)capture + 16, 12).Clear();

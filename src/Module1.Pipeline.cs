@@ -166,7 +166,7 @@ internal partial class Module1
             num = -1;
         }
         int num2;
-        void* value = dbx((uint)num);
+        void* value = AllocateMemory((uint)num);
         *(int*)(void*)self = (int)value;
         // Slots are zeroed only when the allocation succeeded. On failure the array pointer stays
         // null while the size field still holds the requested count.
@@ -189,20 +189,20 @@ internal partial class Module1
 
     /// <summary>
     /// Releases both the array pointer at offset 0 and the second pointer at offset 4 when they are
-    /// non-zero, after the csx step has run on the object.
+    /// non-zero, after the ReleasePointers step has run on the object.
     /// </summary>
     internal static unsafe void DisposePointerVector(PointerVector* self)
     {
-        csx(self);
+        ReleasePointers(self);
         uint num = (uint)(*(int*)(void*)self);
         if (num != 0u)
         {
-            dbw(num);
+            FreeMemory(num);
         }
         num = (uint)(*(int*)((IntPtr)(void*)self + 4));
         if (num != 0u)
         {
-            dbw(num);
+            FreeMemory(num);
         }
     }
 
@@ -217,7 +217,7 @@ internal partial class Module1
         {
             if ((int)num == *(int*)((IntPtr)(void*)self + 8))
             {
-                ayj(self, 1u);
+                ReserveAudioDescs(self, 1u);
             }
             PXCCapture.AudioStream.DataDesc** ptr = (PXCCapture.AudioStream.DataDesc**)(*(int*)((IntPtr)(void*)self + 4));
             PXCCapture.AudioStream.DataDesc** ptr2 = ptr;
@@ -250,7 +250,7 @@ internal partial class Module1
             int num2 = ((int)_Val - *(int*)(void*)self) >> 2;
             if ((int)num == *(int*)((IntPtr)(void*)self + 8))
             {
-                ayj(self, 1u);
+                ReserveAudioDescs(self, 1u);
             }
             PXCCapture.AudioStream.DataDesc** ptr3 = (PXCCapture.AudioStream.DataDesc**)(*(int*)((IntPtr)(void*)self + 4));
             PXCCapture.AudioStream.DataDesc** ptr4 = ptr3;
@@ -421,28 +421,28 @@ internal partial class Module1
 
     internal static unsafe void DestroyRuntimeError(runtime_error* self)
     {
-        dcb((exception*)self);
+        DestroyException((exception*)self);
     }
 
     [SpecialName]
     internal static unsafe locale* AssignLocale(locale* self, locale* _Right)
     {
-        // Copies the implementation pointer and then calls dck on it, so that both locales
-        // reference the same object.
+        // Copies the implementation pointer and then calls IncrementLocaleRef on it, so that both
+        // locales reference the same object.
         int num = *(int*)(void*)_Right;
         *(int*)(void*)self = num;
-        dck(num);
+        IncrementLocaleRef(num);
         return self;
     }
 
     internal static unsafe void DestroySystemError(system_error* self)
     {
-        dcb((exception*)self);
+        DestroyException((exception*)self);
     }
 
     internal static unsafe void DestroyIosFailure(ios_base.failure* self)
     {
-        dcb((exception*)self);
+        DestroyException((exception*)self);
     }
 
     internal static unsafe void SetVoicePaused(UtilPipelineVoice* self, [MarshalAs(UnmanagedType.U1)] bool pause)
@@ -489,7 +489,7 @@ internal partial class Module1
         *(int*)((IntPtr)(void*)self + 20) = 7;
         *(int*)((IntPtr)(void*)self + 16) = 0;
         *(short*)(void*)self = 0;
-        cvq(self, _Right, 0u, uint.MaxValue);
+        AssignChars(self, _Right, 0u, uint.MaxValue);
         return self;
     }
 
@@ -643,8 +643,8 @@ internal partial class Module1
     {
         if (*(int*)(void*)self != 0)
         {
-            // dbu runs on the container base before any element is torn down.
-            dbu((_Container_base0*)self);
+            // OrphanAllIterators runs on the container base before any element is torn down.
+            OrphanAllIterators((_Container_base0*)self);
             WideString* ptr = (WideString*)(*(int*)((IntPtr)(void*)self + 4));
             WideString* ptr2 = (WideString*)(*(int*)(void*)self);
             if ((IntPtr)(void*)ptr2 != (IntPtr)(void*)ptr)
@@ -699,7 +699,7 @@ internal partial class Module1
 
     internal static unsafe WideString* AssignStringCopy(WideString* self, WideString* _Right)
     {
-        return cvq(self, _Right, 0u, uint.MaxValue);
+        return AssignChars(self, _Right, 0u, uint.MaxValue);
     }
 
     internal static unsafe WideCharAllocator* ReturnIterator(WideString* self, WideCharAllocator* allocator)
@@ -740,7 +740,7 @@ internal partial class Module1
 
     internal static unsafe WideString* AllocateString(WideStringAllocator* self, uint _Count)
     {
-        return cxk(_Count, 0);
+        return AllocateWideStringMemory(_Count, 0);
     }
 
     internal static unsafe WideStringIterator* ConstructVectorIterator(WideStringIterator* self, WideString* _Parg, _Container_base0* _Pvector)
@@ -757,7 +757,7 @@ internal partial class Module1
 
     internal static unsafe WideString* AssignStringMove(WideString* self, WideString* _Right)
     {
-        return cvq(self, _Right, 0u, uint.MaxValue);
+        return AssignChars(self, _Right, 0u, uint.MaxValue);
     }
 
     internal static unsafe uint GetMaxStringSize(WideString* self)
@@ -784,7 +784,7 @@ internal partial class Module1
 
     internal static unsafe char* AllocateCharBuffer(WideCharAllocator* self, uint _Count)
     {
-        return cxl(_Count, 0);
+        return AllocateCharMemory(_Count, 0);
     }
 
     internal static unsafe uint GetMaxCharBufferSize(WideCharAllocator* self)
@@ -809,7 +809,7 @@ internal partial class Module1
         {
             do
             {
-                cvq(ptr3, ptr, 0u, uint.MaxValue);
+                AssignChars(ptr3, ptr, 0u, uint.MaxValue);
                 ptr3 = (WideString*)((IntPtr)(void*)ptr3 + 28);
                 IntPtr intPtr = (IntPtr)(void*)ptr + 28;
                 ptr = (WideString*)(void*)intPtr;
@@ -824,7 +824,7 @@ internal partial class Module1
         _Nonscalar_ptr_iterator_tag nonscalar_ptr_iterator_tag = default(_Nonscalar_ptr_iterator_tag);
         // Builds copies in place in raw storage at _Ptr, using the allocator stored at offset 12
         // of the vector.
-        return cxp(_First, _Last, _Ptr, (WideStringAllocator*)((IntPtr)(void*)self + 12), nonscalar_ptr_iterator_tag);
+        return UninitializedCopyStrings(_First, _Last, _Ptr, (WideStringAllocator*)((IntPtr)(void*)self + 12), nonscalar_ptr_iterator_tag);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -892,7 +892,7 @@ internal partial class Module1
         {
             do
             {
-                cvq(_Dest, _First, 0u, uint.MaxValue);
+                AssignChars(_Dest, _First, 0u, uint.MaxValue);
                 _Dest = (WideString*)((IntPtr)(void*)_Dest + 28);
                 _First = (WideString*)((IntPtr)(void*)_First + 28);
             }
@@ -904,7 +904,7 @@ internal partial class Module1
     internal static unsafe WideString* CopyStringRangeWithAllocator(WideString* _First, WideString* _Last, WideString* _Dest, WideStringAllocator* _Al)
     {
         _Nonscalar_ptr_iterator_tag nonscalar_ptr_iterator_tag = default(_Nonscalar_ptr_iterator_tag);
-        return cxp(_First, _Last, _Dest, _Al, nonscalar_ptr_iterator_tag);
+        return UninitializedCopyStrings(_First, _Last, _Dest, _Al, nonscalar_ptr_iterator_tag);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -998,7 +998,7 @@ internal partial class Module1
                 *(int*)((IntPtr)(void*)_Pdest + 20) = 7;
                 *(int*)((IntPtr)(void*)_Pdest + 16) = 0;
                 *(short*)(void*)_Pdest = 0;
-                cvq(_Pdest, _Src, 0u, uint.MaxValue);
+                AssignChars(_Pdest, _Src, 0u, uint.MaxValue);
                 flag = true;
             }
         }
@@ -1062,7 +1062,7 @@ internal partial class Module1
                 *(int*)((IntPtr)(void*)_Ptr + 20) = 7;
                 *(int*)((IntPtr)(void*)_Ptr + 16) = 0;
                 *(short*)(void*)_Ptr = 0;
-                cvq(_Ptr, _Val, 0u, uint.MaxValue);
+                AssignChars(_Ptr, _Val, 0u, uint.MaxValue);
                 flag = true;
             }
         }
@@ -1109,7 +1109,7 @@ internal partial class Module1
             while (*(short*)(void*)ptr != 0);
         }
         uint num = (uint)(((int)ptr - (int)_Ptr) >> 1);
-        cvq(self, _Ptr, num);
+        AssignChars(self, _Ptr, num);
         return self;
     }
 
@@ -1125,7 +1125,7 @@ internal partial class Module1
         {
             if ((int)num == *(int*)((IntPtr)(void*)self + 8))
             {
-                cys(self, 1u);
+                ReserveWideStrings(self, 1u);
             }
             WideString* ptr = (WideString*)(*(int*)((IntPtr)(void*)self + 4));
             WideString* ptr2 = ptr;
@@ -1161,7 +1161,7 @@ internal partial class Module1
             int num2 = ((int)_Val - *(int*)(void*)self) / 28;
             if ((int)num == *(int*)((IntPtr)(void*)self + 8))
             {
-                cys(self, 1u);
+                ReserveWideStrings(self, 1u);
             }
             WideString* ptr3 = (WideString*)(*(int*)((IntPtr)(void*)self + 4));
             WideString* ptr4 = ptr3;
@@ -1206,7 +1206,7 @@ internal partial class Module1
             while (*(short*)(void*)ptr != 0);
         }
         uint num = (uint)(((int)ptr - (int)_Ptr) >> 1);
-        return cvq(self, _Ptr, num);
+        return AssignChars(self, _Ptr, num);
     }
 
     internal static unsafe WideCharAllocator* GetAllocatorRef(WideCharAllocator* self)

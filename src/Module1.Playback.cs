@@ -51,22 +51,22 @@ internal partial class Module1
 
     internal static unsafe pxcStatus SubmitAudioDataDesc(UtilCaptureFile* captureFile, PXCCapture.AudioStream.DataDesc* inputs)
     {
-        return aru((UtilCapture*)captureFile, inputs);
+        return LocateStreams((UtilCapture*)captureFile, inputs);
     }
 
     internal static unsafe pxcStatus SubmitVideoDataDesc(UtilCaptureFile* captureFile, PXCCapture.VideoStream.DataDesc* inputs)
     {
-        return aru((UtilCapture*)captureFile, inputs);
+        return LocateStreams((UtilCapture*)captureFile, inputs);
     }
 
     internal static unsafe pxcStatus SubmitVideoInputs(UtilCaptureFile* captureFile, std.DataDescVector* vinputs)
     {
-        return aru((UtilCapture*)captureFile, vinputs);
+        return LocateStreams((UtilCapture*)captureFile, vinputs);
     }
 
     internal static unsafe pxcStatus SubmitAudioInputs(UtilCaptureFile* captureFile, std.AudioDescVector* ainputs)
     {
-        return aru((UtilCapture*)captureFile, ainputs);
+        return LocateStreams((UtilCapture*)captureFile, ainputs);
     }
 
     internal static unsafe ulong SeekDiskPosition(UtilCaptureFile.DiskIO* diskIO, ulong pos)
@@ -84,7 +84,7 @@ internal partial class Module1
     internal static unsafe void InitializeDiskHeader(UtilCaptureFile.DiskIO* diskIO, UtilCaptureFile.DiskIO.Header* header)
     {
         *(long*)diskIO = 0L;
-        bxy(diskIO, (void*)header, 128u);
+        TransferDiskBytes(diskIO, (void*)header, 128u);
     }
 
     internal static unsafe void ResumeDiskPlayback(UtilCaptureFile.DiskIO* diskIO)
@@ -196,22 +196,22 @@ internal partial class Module1
 
     internal static unsafe void ReleaseNodeCollection(std.jf* collection)
     {
-        cck((std.jj*)collection);
+        ReleaseMapNodes((std.jj*)collection);
     }
 
     internal static unsafe void ReleaseVideoStreamPlayback(CapturePlayback.VideoStreamPlayback* stream)
     {
-        bjf((UtilCaptureImpl.VideoStreamImpl*)stream);
+        ReleaseVideoStreamImpl((UtilCaptureImpl.VideoStreamImpl*)stream);
     }
 
     internal static unsafe void ReleaseAudioStreamPlayback(CapturePlayback.AudioStreamPlayback* stream)
     {
-        bjh((UtilCaptureImpl.AudioStreamImpl*)stream);
+        ReleaseAudioStreamImpl((UtilCaptureImpl.AudioStreamImpl*)stream);
     }
 
     internal static unsafe void ReleaseCapturePlayback(CapturePlayback* playback)
     {
-        bla((UtilCaptureImpl*)playback);
+        ReleaseUtilCaptureImpl((UtilCaptureImpl*)playback);
     }
 
     internal static unsafe pxcStatus CreateDevicePlayback(CapturePlayback* playback, uint didx, PXCCapture.Device** instance)
@@ -233,7 +233,7 @@ internal partial class Module1
         {
             if (memory != null)
             {
-                device = dcg(memory, playback, (int)didx, *(int*)((nint)playback + 64));
+                device = ConstructDevicePlayback(memory, playback, (int)didx, *(int*)((nint)playback + 64));
             }
 
             constructed = true;
@@ -285,7 +285,7 @@ internal partial class Module1
             {
                 if (memory != null)
                 {
-                    created = cap(memory, device, (int)sidx);
+                    created = ConstructWaveAudioStream(memory, device, (int)sidx);
                 }
 
                 constructed = true;
@@ -314,7 +314,7 @@ internal partial class Module1
 
     internal static unsafe void DeliverWaveSample(WaveFilePlayback.DevicePlayback* device, uint sidx, UtilCaptureImpl.DeviceImpl.SampleContext* context)
     {
-        bka((UtilCaptureImpl.DeviceImpl*)device, sidx, context);
+        DeliverDeviceSample((UtilCaptureImpl.DeviceImpl*)device, sidx, context);
         // The event is set after the sample is handed over, so any thread waiting on it sees the
         // delivered data.
         SetEvent(*(int*)((nint)device + 176));
@@ -325,17 +325,17 @@ internal partial class Module1
         // The event is set before the base call so that waiters are released ahead of the device's
         // own handling.
         SetEvent(*(int*)((nint)device + 176));
-        bjv((UtilCaptureImpl.DeviceImpl*)device);
+        SignalDeviceReady((UtilCaptureImpl.DeviceImpl*)device);
     }
 
     internal static unsafe void ReleaseWaveAudioStream(WaveFilePlayback.AudioStreamPlayback* stream)
     {
-        bjh((UtilCaptureImpl.AudioStreamImpl*)stream);
+        ReleaseAudioStreamImpl((UtilCaptureImpl.AudioStreamImpl*)stream);
     }
 
     internal static unsafe void ReleaseWaveFilePlayback(WaveFilePlayback* playback)
     {
-        bla((UtilCaptureImpl*)playback);
+        ReleaseUtilCaptureImpl((UtilCaptureImpl*)playback);
     }
 
     internal static unsafe pxcStatus CreateWaveDevicePlayback(WaveFilePlayback* playback, uint didx, PXCCapture.Device** instance)
@@ -354,7 +354,7 @@ internal partial class Module1
         {
             if (memory != null)
             {
-                device = dci(memory, playback, (int)didx, *(int*)((nint)playback + 64));
+                device = ConstructWaveDevicePlayback(memory, playback, (int)didx, *(int*)((nint)playback + 64));
             }
 
             constructed = true;
@@ -394,12 +394,12 @@ internal partial class Module1
 
     internal static unsafe pxcStatus SubmitInputs(UtilCaptureFile* captureFile, std.DataDescVector* vinputs, std.AudioDescVector* ainputs)
     {
-        pxcStatus status = aru((UtilCapture*)captureFile, vinputs, ainputs);
+        pxcStatus status = LocateStreams((UtilCapture*)captureFile, vinputs, ainputs);
         // Post-processing runs only when submission succeeded (non-negative status) and the flag
         // at offset 1760 is set.
         if ((int)status >= 0 && *(int*)((nint)captureFile + 1760) != 0)
         {
-            caw(captureFile);
+            WriteDeviceRecord(captureFile);
         }
 
         return status;
@@ -411,7 +411,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void* DestroyDiskIO(UtilCaptureFile.DiskIO* diskIO, uint flags)
     {
-        bxi(diskIO);
+        CloseDiskIO(diskIO);
         if ((flags & 1u) != 0u)
         {
             delete((void*)diskIO);
@@ -427,7 +427,7 @@ internal partial class Module1
         uint diskHandle = (uint)(*(int*)((nint)captureFile + 1752));
         if (diskHandle != 0u)
         {
-            bya(diskHandle, frame);
+            SeekDiskFrame(diskHandle, frame);
         }
     }
 
@@ -436,7 +436,7 @@ internal partial class Module1
         uint diskHandle = (uint)(*(int*)((nint)captureFile + 1752));
         if (diskHandle != 0u)
         {
-            byb(diskHandle, ts);
+            SeekDiskTimestamp(diskHandle, ts);
         }
     }
 
@@ -445,7 +445,7 @@ internal partial class Module1
         uint diskHandle = (uint)(*(int*)((nint)captureFile + 1752));
         if (diskHandle != 0u)
         {
-            return byc(diskHandle);
+            return GetDiskFrameIndex(diskHandle);
         }
         else
         {
@@ -503,14 +503,14 @@ internal partial class Module1
             // least one before the 16-byte copy.
             if ((int)last == *(int*)((nint)list + 8))
             {
-                cdl(list, 1u);
+                ReserveSampleEntries(list, 1u);
             }
 
             source = (std.jh*)(index * 16 + *(int*)list);
         }
         else if ((int)last == *(int*)((nint)list + 8))
         {
-            cdl(list, 1u);
+            ReserveSampleEntries(list, 1u);
         }
 
         std.jh* target = (std.jh*)*(int*)((nint)list + 4);
@@ -533,7 +533,7 @@ internal partial class Module1
     {
         if (*(int*)list != 0)
         {
-            dbu((std._Container_base0*)list);
+            OrphanAllIterators((std._Container_base0*)list);
             delete((void*)*(int*)list);
         }
 
@@ -660,7 +660,7 @@ internal partial class Module1
     {
         if (*(int*)list != 0)
         {
-            dbu((std._Container_base0*)list);
+            OrphanAllIterators((std._Container_base0*)list);
             delete((void*)*(int*)list);
         }
 
@@ -698,7 +698,7 @@ internal partial class Module1
 
     internal static unsafe std.iw* FindTreeEntry(std.ji* tree, std.iw* result, int* _Keyval)
     {
-        *(int*)result = (int)cgl(tree, _Keyval);
+        *(int*)result = (int)FindIntTreeNode(tree, _Keyval);
         return result;
     }
 
@@ -737,7 +737,7 @@ internal partial class Module1
 
     internal static unsafe std.jk* FindNodeByKey(std.jj* map, std.jk* result, uint* _Keyval)
     {
-        *(int*)result = (int)cgs(map, _Keyval);
+        *(int*)result = (int)FindMapNode(map, _Keyval);
         return result;
     }
 
@@ -780,7 +780,7 @@ internal partial class Module1
 
     internal static unsafe std.jk* ClearNodeIterator(std.jk* iterator)
     {
-        cim((std.kb*)iterator);
+        ClearNodePointer((std.kb*)iterator);
         return iterator;
     }
 
@@ -798,7 +798,7 @@ internal partial class Module1
 
     internal static unsafe uint* AllocateUintBuffer(std.gt* allocator, uint _Count)
     {
-        return ckt(_Count, 0);
+        return AllocateUIntMemory(_Count, 0);
     }
 
     internal static unsafe std.kc* MakePropertyValuePair(std.kc* pair, PXCCapture.Device.Property* _Val1, float* _Val2)
@@ -1103,7 +1103,7 @@ internal partial class Module1
 
     internal static unsafe std.iv* ClearSetIterator(std.iv* iterator)
     {
-        cim((std.kb*)iterator);
+        ClearNodePointer((std.kb*)iterator);
         return iterator;
     }
 
@@ -1121,7 +1121,7 @@ internal partial class Module1
 
     internal static unsafe uint** AllocateUintArray(std.hm* allocator, uint _Count)
     {
-        return cla(_Count, 0);
+        return AllocateUIntPointerMemory(_Count, 0);
     }
 
     internal static unsafe std.kj* MakeStreamPropertyPair(std.kj* pair, PXCCapture.Device.Property* _Val1, float* _Val2)
@@ -1145,12 +1145,12 @@ internal partial class Module1
 
     internal static unsafe PXCCapture.VideoStream.ProfileInfo* AllocateVideoProfiles(std.Allocator* allocator, uint _Count)
     {
-        return clb(_Count, 0);
+        return AllocateVideoProfileMemory(_Count, 0);
     }
 
     internal static unsafe PXCCapture.AudioStream.ProfileInfo* AllocateAudioProfiles(std.gi* allocator, uint _Count)
     {
-        return clc(_Count, 0);
+        return AllocateAudioProfileMemory(_Count, 0);
     }
 
     internal static unsafe uint GetAudioProfileMaxCount(std.gi* allocator)
@@ -1160,7 +1160,7 @@ internal partial class Module1
 
     internal static unsafe PXCCapture.Device.StreamInfo* AllocateStreamInfos(std.gk* allocator, uint _Count)
     {
-        return cld(_Count, 0);
+        return AllocateStreamInfoMemory(_Count, 0);
     }
 
     internal static unsafe uint GetStreamInfoMaxCount(std.gk* allocator)
@@ -1170,7 +1170,7 @@ internal partial class Module1
 
     internal static unsafe PXCCapture.DeviceInfo* AllocateDeviceInfos(std.gq* allocator, uint _Count)
     {
-        return cle(_Count, 0);
+        return AllocateDeviceInfoMemory(_Count, 0);
     }
 
     internal static unsafe uint GetDeviceInfoMaxCount(std.gq* allocator)
@@ -1180,7 +1180,7 @@ internal partial class Module1
 
     internal static unsafe std.jh* AllocateSampleEntries(std.jo* allocator, uint _Count)
     {
-        return clf(_Count, 0);
+        return AllocateSampleEntryMemory(_Count, 0);
     }
 
     internal static unsafe uint GetSampleEntryMaxCount(std.jo* allocator)
@@ -1238,6 +1238,6 @@ internal partial class Module1
 
     internal static unsafe std.ju._Node* AllocateTreeNodes(std.kg* allocator, uint _Count)
     {
-        return cli(_Count, 0);
+        return AllocateIntTreeNodeMemory(_Count, 0);
     }
 }

@@ -117,7 +117,7 @@ internal partial class Module1
         if (flag)
         {
             std._Container_base0* ptr = (std._Container_base0*)c;
-            dbu(ptr);
+            OrphanAllIterators(ptr);
             void* memBlock = (void*)*(int*)c;
             delete(memBlock);
         }
@@ -140,7 +140,7 @@ internal partial class Module1
             if (flag2)
             {
                 std._Container_base0* ptr = (std._Container_base0*)c;
-                dbu(ptr);
+                OrphanAllIterators(ptr);
                 void* memBlock = (void*)*(int*)c;
                 delete(memBlock);
             }
@@ -151,7 +151,7 @@ internal partial class Module1
             // Only c then owns the block, and freeing _Right later does nothing.
             std._Container_base0* ptr2 = (std._Container_base0*)c;
             std._Container_base0* ptr3 = (std._Container_base0*)_Right;
-            dbv(ptr2, ptr3);
+            SwapIteratorLists(ptr2, ptr3);
             *(int*)c = *(int*)_Right;
             *(int*)((IntPtr)c + 4) = *(int*)((IntPtr)_Right + 4);
             *(int*)((IntPtr)c + 8) = *(int*)((IntPtr)_Right + 8);
@@ -170,7 +170,7 @@ internal partial class Module1
         if (flag)
         {
             std._Container_base0* ptr = (std._Container_base0*)c;
-            dbu(ptr);
+            OrphanAllIterators(ptr);
             void* memBlock = (void*)*(int*)c;
             delete(memBlock);
         }
@@ -222,7 +222,7 @@ internal partial class Module1
             bool flag2 = (int)last == *(int*)((IntPtr)c + 8);
             if (flag2)
             {
-                ayh(c, 1u);
+                ReserveInts(c, 1u);
             }
             int* src = (int*)(index * 4 + *(int*)c);
             int* ptr3 = (int*)(*(int*)((IntPtr)c + 4));
@@ -260,7 +260,7 @@ internal partial class Module1
             bool flag6 = (int)last == *(int*)((IntPtr)c + 8);
             if (flag6)
             {
-                ayh(c, 1u);
+                ReserveInts(c, 1u);
             }
             int* ptr3 = (int*)(*(int*)((IntPtr)c + 4));
             int* ptr = ptr3;
@@ -404,7 +404,7 @@ internal partial class Module1
         if (flag)
         {
             std._Container_base0* ptr = (std._Container_base0*)_Pdest;
-            dbu(ptr);
+            OrphanAllIterators(ptr);
             void* memBlock = (void*)*(int*)_Pdest;
             delete(memBlock);
         }
@@ -612,7 +612,7 @@ internal partial class Module1
         if (flag)
         {
             std._Container_base0* ptr = (std._Container_base0*)_Ptr;
-            dbu(ptr);
+            OrphanAllIterators(ptr);
             void* memBlock = (void*)*(int*)_Ptr;
             delete(memBlock);
         }
@@ -680,7 +680,7 @@ internal partial class Module1
         if (flag)
         {
             std._Container_base0* ptr = (std._Container_base0*)_Ptr;
-            dbu(ptr);
+            OrphanAllIterators(ptr);
             void* memBlock = (void*)*(int*)_Ptr;
             delete(memBlock);
         }
@@ -699,7 +699,7 @@ internal partial class Module1
         if (flag)
         {
             std._Container_base0* ptr = (std._Container_base0*)c;
-            dbu(ptr);
+            OrphanAllIterators(ptr);
             void* memBlock = (void*)*(int*)c;
             delete(memBlock);
         }
@@ -864,7 +864,7 @@ internal partial class Module1
         if (flag)
         {
             std._Container_base0* ptr = (std._Container_base0*)c;
-            dbu(ptr);
+            OrphanAllIterators(ptr);
             void* memBlock = (void*)*(int*)c;
             delete(memBlock);
         }
@@ -917,7 +917,7 @@ internal partial class Module1
         if (flag)
         {
             std._Container_base0* ptr = (std._Container_base0*)c;
-            dbu(ptr);
+            OrphanAllIterators(ptr);
             void* memBlock = (void*)*(int*)c;
             delete(memBlock);
         }
@@ -952,7 +952,7 @@ internal partial class Module1
         if (flag)
         {
             std._Container_base0* ptr = (std._Container_base0*)c;
-            dbu(ptr);
+            OrphanAllIterators(ptr);
             void* memBlock = (void*)*(int*)c;
             delete(memBlock);
         }
@@ -982,8 +982,8 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Unlike the other frees, this one hands the element range and the object at +12 to btf while
-    /// the block is still allocated. The delete must stay after that call.
+    /// Unlike the other frees, this one hands the element range and the object at +12 to
+    /// DestroyBufferRange while the block is still allocated. The delete must stay after that call.
     /// </summary>
     internal unsafe static void FreeBufferVector(std.fz* c)
     {
@@ -991,9 +991,9 @@ internal partial class Module1
         if (flag)
         {
             std._Container_base0* ptr = (std._Container_base0*)c;
-            dbu(ptr);
+            OrphanAllIterators(ptr);
             std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-            btf(*(int*)c, *(int*)((IntPtr)c + 4), (std.gm*)((IntPtr)c + 12), tag);
+            DestroyBufferRange(*(int*)c, *(int*)((IntPtr)c + 4), (std.gm*)((IntPtr)c + 12), tag);
             void* memBlock = (void*)*(int*)c;
             delete(memBlock);
         }
@@ -1022,7 +1022,7 @@ internal partial class Module1
         if (flag)
         {
             std._Container_base0* ptr = (std._Container_base0*)c;
-            dbu(ptr);
+            OrphanAllIterators(ptr);
             void* memBlock = (void*)*(int*)c;
             delete(memBlock);
         }
@@ -1067,7 +1067,7 @@ internal partial class Module1
         if (flag)
         {
             std._Container_base0* ptr = (std._Container_base0*)c;
-            dbu(ptr);
+            OrphanAllIterators(ptr);
             void* memBlock = (void*)*(int*)c;
             delete(memBlock);
         }
@@ -1149,7 +1149,7 @@ internal partial class Module1
 
     internal static unsafe uint* RangeIterator(std.fn* c)
     {
-        return bpo((std.fo*)c);
+        return BufferPositionElement((std.fo*)c);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -1239,7 +1239,7 @@ internal partial class Module1
         if (flag)
         {
             std._Container_base0* ptr = (std._Container_base0*)c;
-            dbu(ptr);
+            OrphanAllIterators(ptr);
             void* memBlock = (void*)*(int*)c;
             delete(memBlock);
         }
@@ -1269,7 +1269,7 @@ internal partial class Module1
         if (flag)
         {
             std._Container_base0* ptr = (std._Container_base0*)c;
-            dbu(ptr);
+            OrphanAllIterators(ptr);
             void* memBlock = (void*)*(int*)c;
             delete(memBlock);
         }
@@ -1307,7 +1307,7 @@ internal partial class Module1
         if (flag)
         {
             std._Container_base0* ptr = (std._Container_base0*)c;
-            dbu(ptr);
+            OrphanAllIterators(ptr);
             void* memBlock = (void*)*(int*)c;
             delete(memBlock);
         }
@@ -1357,7 +1357,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Same order as FreeBufferVector: btf on the range first, the delete after.
+    /// Same order as FreeBufferVector: DestroyBufferRange on the range first, the delete after.
     /// </summary>
     internal unsafe static void FreeBufferVectorAgain(std.fz* c)
     {
@@ -1365,9 +1365,9 @@ internal partial class Module1
         if (flag)
         {
             std._Container_base0* ptr = (std._Container_base0*)c;
-            dbu(ptr);
+            OrphanAllIterators(ptr);
             std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-            btf(*(int*)c, *(int*)((IntPtr)c + 4), (std.gm*)((IntPtr)c + 12), tag);
+            DestroyBufferRange(*(int*)c, *(int*)((IntPtr)c + 4), (std.gm*)((IntPtr)c + 12), tag);
             void* memBlock = (void*)*(int*)c;
             delete(memBlock);
         }
@@ -1422,7 +1422,7 @@ internal partial class Module1
         if (flag)
         {
             std._Container_base0* ptr = (std._Container_base0*)c;
-            dbu(ptr);
+            OrphanAllIterators(ptr);
             void* memBlock = (void*)*(int*)c;
             delete(memBlock);
         }

@@ -16,7 +16,7 @@ public unsafe class NativeTests
     public void MapAndSetNodesAreLinkedAndFreedThroughTheirFourByteSlots()
     {
         byte* map = Tree((byte*)Module1.AllocateTreeNodeMemory(1u, null), 21);
-        byte* set = Tree((byte*)Module1.cli(1u, 0), 17);
+        byte* set = Tree((byte*)Module1.AllocateIntTreeNodeMemory(1u, 0), 17);
         int[] nodes = new int[4];
         foreach (int key in new[] { 2, 1, 3 })
         {

@@ -30,7 +30,7 @@ public unsafe class RecordingTests : IDisposable
                 *((int*)record + 1) = 8;
                 record[1] = (long)stamps[i];
                 record[2] = i;
-                Module1.bxy(diskIO, record, 24u);
+                Module1.TransferDiskBytes(diskIO, record, 24u);
             }
         }
         return path;
