@@ -15,7 +15,7 @@ internal partial class Module1
 	/// Nodes of this layout keep their colour byte at offset 20 and the nil flag at offset 21,
 	/// which FreeMapNodes tests.
 	/// </summary>
-	internal unsafe static sbyte* GetNodeColorPointer2(std.UIntTreeValue._Node* _Pnode)
+	internal unsafe static sbyte* GetNodeColorPointer(std.UIntTreeValue._Node* _Pnode)
 	{
 		return (sbyte*)((byte*)_Pnode + 20);
 	}
@@ -221,7 +221,7 @@ internal partial class Module1
 		return _Arg;
 	}
 
-	internal unsafe static std.NodeIterator2* EmplaceValueAt(std.LinkedList* self, std.NodeIterator2* result, std.IntRefA _Where, std.IntFloatPair* _Val)
+	internal unsafe static std.ListIterator* EmplaceValueAt(std.LinkedList* self, std.ListIterator* result, std.ListConstIterator _Where, std.IntFloatPair* _Val)
 	{
 		InsertListNode(self, result, _Where, BuyListNode((std.ListHead*)self, _Val));
 		return result;
@@ -1307,7 +1307,7 @@ internal partial class Module1
 		return _Arg;
 	}
 
-	internal unsafe static void ConstructDataDescPointer(std.DkAllocator* _Alval, PXCCapture.VideoStream.DataDesc** _Pdest, PXCCapture.VideoStream.DataDesc** _Src)
+	internal unsafe static void ConstructDataDescPointer(std.DataDescAllocator* _Alval, PXCCapture.VideoStream.DataDesc** _Pdest, PXCCapture.VideoStream.DataDesc** _Src)
 	{
 		PXCCapture.VideoStream.DataDesc** target = _Pdest;
 		bool constructed = false;
@@ -1332,7 +1332,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void ConstructDataDescPointerAt(std.DkAllocator* self, PXCCapture.VideoStream.DataDesc** _Ptr, PXCCapture.VideoStream.DataDesc** _Val)
+	internal unsafe static void ConstructDataDescPointerAt(std.DataDescAllocator* self, PXCCapture.VideoStream.DataDesc** _Ptr, PXCCapture.VideoStream.DataDesc** _Val)
 	{
 		PXCCapture.VideoStream.DataDesc** target = _Ptr;
 		bool constructed = false;

@@ -71,11 +71,6 @@ internal partial class Module1
         *(int*)c = 0;
     }
 
-    internal static unsafe void ClearNodePointer(std.kb* c)
-    {
-        *(int*)c = 0;
-    }
-
     /// <summary>
     /// n elements of size bytes, as the allocators' allocate does. A count whose byte size would
     /// pass 32 bits (above the Get*MaxSize of the type) fails instead of wrapping.
@@ -101,12 +96,12 @@ internal partial class Module1
 
     internal static unsafe PXCCapture.DeviceInfo* AllocateDeviceInfoMemory(uint _Count, int _Ptr) { return (PXCCapture.DeviceInfo*)AllocateElements(_Count, 1056u); }
 
-    internal static unsafe std.jh* AllocateSampleEntryMemory(uint _Count, int _Ptr) { return (std.jh*)AllocateElements(_Count, 16u); }
+    internal static unsafe std.SampleEntry* AllocateSampleEntryMemory(uint _Count, int _Ptr) { return (std.SampleEntry*)AllocateElements(_Count, 16u); }
 
     /// <summary>
     /// Int set nodes: links at 0, 4, 8, the key at 12, colour and is-nil bytes at 16 and 17.
     /// </summary>
-    internal static unsafe std.ju._Node* AllocateIntTreeNodeMemory(uint _Count, int _Ptr) { return (std.ju._Node*)AllocateElements(_Count, 20u); }
+    internal static unsafe std.IntTreeValue._Node* AllocateIntTreeNodeMemory(uint _Count, int _Ptr) { return (std.IntTreeValue._Node*)AllocateElements(_Count, 20u); }
 
     internal static unsafe WideString* AllocateWideStringMemory(uint _Count, int _Ptr) { return (WideString*)AllocateElements(_Count, 28u); }
 
@@ -155,13 +150,13 @@ internal partial class Module1
         *(int*)((byte*)v + 8) = (int)(block + grown * size);
     }
 
-    internal static unsafe void ReserveInts(std.NodeSlot* c, uint _Count) { ReserveElements(c, _Count, 4u); }
+    internal static unsafe void ReserveInts(std.IntVector* c, uint _Count) { ReserveElements(c, _Count, 4u); }
 
     internal static unsafe void ReserveAudioDescs(std.AudioDescVector* c, uint _Count) { ReserveElements(c, _Count, 4u); }
 
     internal static unsafe void ReserveDataDescs(std.DataDescVector* c, uint _Count) { ReserveElements(c, _Count, 4u); }
 
-    internal static unsafe void ReserveSampleEntries(std.jg* c, uint _Count) { ReserveElements(c, _Count, 16u); }
+    internal static unsafe void ReserveSampleEntries(std.SampleList* c, uint _Count) { ReserveElements(c, _Count, 16u); }
 
     internal static unsafe void ReserveWideStrings(WideStringVector* c, uint _Count) { ReserveElements(c, _Count, 28u); }
 
@@ -212,7 +207,7 @@ internal partial class Module1
     /// Destroys the 24-byte containers between two addresses: each one's blocks (the map at +4
     /// holds +8 of them) and its map are freed, and it is left empty.
     /// </summary>
-    internal static unsafe void DestroyBufferRange(int _First, int _Last, std.gm* _Al, std._Nonscalar_ptr_iterator_tag _Tag)
+    internal static unsafe void DestroyBufferRange(int _First, int _Last, std.BufferAllocator* _Al, std._Nonscalar_ptr_iterator_tag _Tag)
     {
         for (int c = _First; c != _Last; c += 24)
         {
@@ -237,7 +232,7 @@ internal partial class Module1
     /// two 4-byte elements to a block (DecrementContainerSize wraps at twice the map size), and
     /// wraps around the map.
     /// </summary>
-    internal static unsafe uint* BufferPositionElement(std.fo* c)
+    internal static unsafe uint* BufferIteratorElement(std.BufferConstIterator* c)
     {
         int container = *(int*)c;
         uint index = (uint)*(int*)((byte*)c + 8);
@@ -415,14 +410,14 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe std.ju._Node* FindIntTreeNode(std.ji* tree, int* _Keyval)
+    internal static unsafe std.IntTreeValue._Node* FindIntTreeNode(std.IntTree* tree, int* _Keyval)
     {
-        return (std.ju._Node*)FindTreeNode(tree, *_Keyval, 16, false);
+        return (std.IntTreeValue._Node*)FindTreeNode(tree, *_Keyval, 16, false);
     }
 
-    internal static unsafe std.jz._Node* FindMapNode(std.jj* map, uint* _Keyval)
+    internal static unsafe std.UIntTreeValue._Node* FindMapNode(std.UIntPairTree* map, uint* _Keyval)
     {
-        return (std.jz._Node*)FindTreeNode(map, *(int*)_Keyval, 20, true);
+        return (std.UIntTreeValue._Node*)FindTreeNode(map, *(int*)_Keyval, 20, true);
     }
 
     /// <summary>
@@ -430,7 +425,7 @@ internal partial class Module1
     /// walk is FreeMapNodes' (right subtree by recursion, left chain by the loop, up to the is-nil
     /// byte at +21), with the links read from their 4-byte slots.
     /// </summary>
-    internal static unsafe void ReleaseMapNodes(std.jj* map)
+    internal static unsafe void ReleaseMapNodes(std.UIntPairTree* map)
     {
         int head = *(int*)((byte*)map + 4);
         if (head != 0)
@@ -456,20 +451,20 @@ internal partial class Module1
     /// <summary>
     /// A new list node: next at 0, previous at 4, the int at 8 and the float at 12.
     /// </summary>
-    internal static unsafe std.Tree._Node* BuyListNode(std.ListHead* self, std.IntFloatPair* _Val)
+    internal static unsafe std.List._Node* BuyListNode(std.ListHead* self, std.IntFloatPair* _Val)
     {
         byte* node = (byte*)@new(16u);
         int head = *(int*)((byte*)self + 4);
         *(int*)node = *(int*)(node + 4) = head;
         *(long*)(node + 8) = *(long*)_Val;
-        return (std.Tree._Node*)node;
+        return (std.List._Node*)node;
     }
 
     /// <summary>
     /// Links the node before the list's head (+4), at the end, counts it at +8 and writes it to
     /// result. _Where is an empty struct here and carries no position, so end is the only place.
     /// </summary>
-    internal static unsafe std.NodeIterator2* InsertListNode(std.LinkedList* self, std.NodeIterator2* result, std.IntRefA _Where, std.Tree._Node* _Newnode)
+    internal static unsafe std.ListIterator* InsertListNode(std.LinkedList* self, std.ListIterator* result, std.ListConstIterator _Where, std.List._Node* _Newnode)
     {
         int head = *(int*)((byte*)self + 4);
         int last = *(int*)(head + 4);

@@ -194,9 +194,9 @@ internal partial class Module1
         *(long*)sync = (long)ts;
     }
 
-    internal static unsafe void ReleaseNodeCollection(std.jf* collection)
+    internal static unsafe void ReleaseNodeCollection(std.UIntPairMap* collection)
     {
-        ReleaseMapNodes((std.jj*)collection);
+        ReleaseMapNodes((std.UIntPairTree*)collection);
     }
 
     internal static unsafe void ReleaseVideoStreamPlayback(CapturePlayback.VideoStreamPlayback* stream)
@@ -478,7 +478,7 @@ internal partial class Module1
         return (PXCCapture.AudioStream*)*(int*)handle;
     }
 
-    internal static unsafe std.jg* InitializeSampleList(std.jg* list)
+    internal static unsafe std.SampleList* InitializeSampleList(std.SampleList* list)
     {
         *(int*)list = 0;
         *(int*)((nint)list + 4) = 0;
@@ -491,11 +491,11 @@ internal partial class Module1
     /// then turned back into a pointer, because growing moves the buffer and would leave the old
     /// pointer dangling.
     /// </summary>
-    internal static unsafe void AppendSampleEntry(std.jg* list, std.jh* _Val)
+    internal static unsafe void AppendSampleEntry(std.SampleList* list, std.SampleEntry* _Val)
     {
         uint last = (uint)(*(int*)((nint)list + 4));
         bool insideList = (nuint)(nint)_Val < last && (uint)(*(int*)list) <= (nuint)(nint)_Val;
-        std.jh* source = _Val;
+        std.SampleEntry* source = _Val;
         if (insideList)
         {
             nint index = (nint)_Val - *(int*)list >> 4;
@@ -506,14 +506,14 @@ internal partial class Module1
                 ReserveSampleEntries(list, 1u);
             }
 
-            source = (std.jh*)(index * 16 + *(int*)list);
+            source = (std.SampleEntry*)(index * 16 + *(int*)list);
         }
         else if ((int)last == *(int*)((nint)list + 8))
         {
             ReserveSampleEntries(list, 1u);
         }
 
-        std.jh* target = (std.jh*)*(int*)((nint)list + 4);
+        std.SampleEntry* target = (std.SampleEntry*)*(int*)((nint)list + 4);
         // The null check keeps a failed slot from being written, but the end pointer still moves
         // forward by one entry either way.
         if (target != null)
@@ -529,7 +529,7 @@ internal partial class Module1
     /// Storage is freed only when begin is non-null, then all three pointers are reset, so clearing
     /// an empty list twice does nothing.
     /// </summary>
-    internal static unsafe void ClearSampleList(std.jg* list)
+    internal static unsafe void ClearSampleList(std.SampleList* list)
     {
         if (*(int*)list != 0)
         {
@@ -542,121 +542,121 @@ internal partial class Module1
         *(int*)((nint)list + 8) = 0;
     }
 
-    internal static unsafe uint GetSampleListCount(std.jg* list)
+    internal static unsafe uint GetSampleListCount(std.SampleList* list)
     {
         // Entries are 16 bytes, so the count is the byte span shifted right by 4.
         return (uint)(*(int*)((nint)list + 4) - *(int*)list >> 4);
     }
 
-    internal static unsafe std.jh* GetSampleListEntry(std.jg* list, uint _Pos)
+    internal static unsafe std.SampleEntry* GetSampleListEntry(std.SampleList* list, uint _Pos)
     {
         // No bounds check is made, so the caller must keep the position below the count.
-        return (std.jh*)((int)(_Pos * 16u) + *(int*)list);
+        return (std.SampleEntry*)((int)(_Pos * 16u) + *(int*)list);
     }
 
-    internal static unsafe std.iw* CopyTreeRootIterator(std.ji* tree, std.iw* result)
+    internal static unsafe std.IntTreeIterator* CopyTreeRootIterator(std.IntTree* tree, std.IntTreeIterator* result)
     {
         *(int*)result = *(int*)((nint)tree + 4);
         return result;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsIteratorDifferent(std.iw* iterator, std.iw* _Right)
+    internal static unsafe bool IsIteratorDifferent(std.IntTreeIterator* iterator, std.IntTreeIterator* _Right)
     {
         return *(int*)iterator != *(int*)_Right;
     }
 
-    internal static unsafe std.jh* CopySampleEntry(std.jh* entry, std.jh* _Right)
+    internal static unsafe std.SampleEntry* CopySampleEntry(std.SampleEntry* entry, std.SampleEntry* _Right)
     {
         *(long*)entry = *(long*)_Right;
         *(long*)((nint)entry + 8) = *(long*)((nint)_Right + 8);
         return entry;
     }
 
-    internal static unsafe std.jk* GetNodeHeadIterator(std.jj* map, std.jk* result)
+    internal static unsafe std.UIntTreeIterator* GetNodeHeadIterator(std.UIntPairTree* map, std.UIntTreeIterator* result)
     {
         *(int*)result = *(int*)((nint)map + 4);
         return result;
     }
 
-    internal static unsafe std.jn* GetNodeValuePointer(std.jk* iterator)
+    internal static unsafe std.UIntPair* GetNodeValuePointer(std.UIntTreeIterator* iterator)
     {
-        return (std.jn*)(*(int*)iterator + 12);
+        return (std.UIntPair*)(*(int*)iterator + 12);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsIteratorEqual(std.iv* iterator, std.iv* _Right)
+    internal static unsafe bool IsIteratorEqual(std.UIntTreeConstIterator* iterator, std.UIntTreeConstIterator* _Right)
     {
         return *(int*)iterator == *(int*)_Right;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsIteratorNotEqual(std.iv* iterator, std.iv* _Right)
+    internal static unsafe bool IsIteratorNotEqual(std.UIntTreeConstIterator* iterator, std.UIntTreeConstIterator* _Right)
     {
         return *(int*)iterator != *(int*)_Right;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsVideoProfileInRange(std.fv* vector, PXCCapture.VideoStream.ProfileInfo* _Ptr)
+    internal static unsafe bool IsVideoProfileInRange(std.VideoProfileVector* vector, PXCCapture.VideoStream.ProfileInfo* _Ptr)
     {
         // This is a half-open test [begin, end) on raw addresses. It tells whether a pointer
         // aliases the vector's own storage.
         return (nuint)(nint)_Ptr < (uint)(*(int*)((nint)vector + 4)) && (uint)(*(int*)vector) <= (nuint)(nint)_Ptr;
     }
 
-    internal static unsafe void AssignVideoProfileRange(std.fv* vector, PXCCapture.VideoStream.ProfileInfo* first, PXCCapture.VideoStream.ProfileInfo* last)
+    internal static unsafe void AssignVideoProfileRange(std.VideoProfileVector* vector, PXCCapture.VideoStream.ProfileInfo* first, PXCCapture.VideoStream.ProfileInfo* last)
     {
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsAudioProfileInRange(std.fx* vector, PXCCapture.AudioStream.ProfileInfo* _Ptr)
+    internal static unsafe bool IsAudioProfileInRange(std.AudioProfileVector* vector, PXCCapture.AudioStream.ProfileInfo* _Ptr)
     {
         return (nuint)(nint)_Ptr < (uint)(*(int*)((nint)vector + 4)) && (uint)(*(int*)vector) <= (nuint)(nint)_Ptr;
     }
 
-    internal static unsafe void AssignAudioProfileRange(std.fx* vector, PXCCapture.AudioStream.ProfileInfo* first, PXCCapture.AudioStream.ProfileInfo* last)
+    internal static unsafe void AssignAudioProfileRange(std.AudioProfileVector* vector, PXCCapture.AudioStream.ProfileInfo* first, PXCCapture.AudioStream.ProfileInfo* last)
     {
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsStreamInfoInRange(std.fy* vector, PXCCapture.Device.StreamInfo* _Ptr)
+    internal static unsafe bool IsStreamInfoInRange(std.StreamInfoVector* vector, PXCCapture.Device.StreamInfo* _Ptr)
     {
         return (nuint)(nint)_Ptr < (uint)(*(int*)((nint)vector + 4)) && (uint)(*(int*)vector) <= (nuint)(nint)_Ptr;
     }
 
-    internal static unsafe void AssignStreamInfoRange(std.fy* vector, PXCCapture.Device.StreamInfo* first, PXCCapture.Device.StreamInfo* last)
+    internal static unsafe void AssignStreamInfoRange(std.StreamInfoVector* vector, PXCCapture.Device.StreamInfo* first, PXCCapture.Device.StreamInfo* last)
     {
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsDeviceInfoInRange(std.gd* vector, PXCCapture.DeviceInfo* _Ptr)
+    internal static unsafe bool IsDeviceInfoInRange(std.DeviceInfoVector* vector, PXCCapture.DeviceInfo* _Ptr)
     {
         return (nuint)(nint)_Ptr < (uint)(*(int*)((nint)vector + 4)) && (uint)(*(int*)vector) <= (nuint)(nint)_Ptr;
     }
 
-    internal static unsafe void AssignDeviceInfoRange(std.gd* vector, PXCCapture.DeviceInfo* first, PXCCapture.DeviceInfo* last)
+    internal static unsafe void AssignDeviceInfoRange(std.DeviceInfoVector* vector, PXCCapture.DeviceInfo* first, PXCCapture.DeviceInfo* last)
     {
     }
 
-    internal static unsafe std.jq* GetSampleListFirst(std.jg* list, std.jq* result)
+    internal static unsafe std.SampleListIterator* GetSampleListFirst(std.SampleList* list, std.SampleListIterator* result)
     {
         *(int*)result = *(int*)list;
         return result;
     }
 
-    internal static unsafe std.jq* GetSampleListLast(std.jg* list, std.jq* result)
+    internal static unsafe std.SampleListIterator* GetSampleListLast(std.SampleList* list, std.SampleListIterator* result)
     {
         *(int*)result = *(int*)((nint)list + 4);
         return result;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsSampleEntryInRange(std.jg* list, std.jh* _Ptr)
+    internal static unsafe bool IsSampleEntryInRange(std.SampleList* list, std.SampleEntry* _Ptr)
     {
         return (nuint)(nint)_Ptr < (uint)(*(int*)((nint)list + 4)) && (uint)(*(int*)list) <= (nuint)(nint)_Ptr;
     }
 
-    internal static unsafe void ResetSampleList(std.jg* list)
+    internal static unsafe void ResetSampleList(std.SampleList* list)
     {
         if (*(int*)list != 0)
         {
@@ -669,11 +669,11 @@ internal partial class Module1
         *(int*)((nint)list + 8) = 0;
     }
 
-    internal static unsafe void AssignSampleEntryRange(std.jg* list, std.jh* first, std.jh* last)
+    internal static unsafe void AssignSampleEntryRange(std.SampleList* list, std.SampleEntry* first, std.SampleEntry* last)
     {
     }
 
-    internal static unsafe std.jr* InitializeRangeContainer(std.jr* container, std.jo* _Al)
+    internal static unsafe std.SampleListStorage* InitializeRangeContainer(std.SampleListStorage* container, std.SampleEntryAllocator* _Al)
     {
         *(int*)container = 0;
         *(int*)((nint)container + 4) = 0;
@@ -681,77 +681,77 @@ internal partial class Module1
         return container;
     }
 
-    internal static unsafe void ReleaseRangeContainer(std.jr* container)
+    internal static unsafe void ReleaseRangeContainer(std.SampleListStorage* container)
     {
     }
 
-    internal static unsafe std.jo* GetAllocatorReference(std.jo* allocator)
+    internal static unsafe std.SampleEntryAllocator* GetAllocatorReference(std.SampleEntryAllocator* allocator)
     {
         return allocator;
     }
 
     [SpecialName]
-    internal static unsafe std.jo* AssignAllocator(std.jo* allocator, std.jo* other)
+    internal static unsafe std.SampleEntryAllocator* AssignAllocator(std.SampleEntryAllocator* allocator, std.SampleEntryAllocator* other)
     {
         return allocator;
     }
 
-    internal static unsafe std.iw* FindTreeEntry(std.ji* tree, std.iw* result, int* _Keyval)
+    internal static unsafe std.IntTreeIterator* FindTreeEntry(std.IntTree* tree, std.IntTreeIterator* result, int* _Keyval)
     {
         *(int*)result = (int)FindIntTreeNode(tree, _Keyval);
         return result;
     }
 
-    internal static unsafe void ReleaseTreeHead(std.jt* head)
+    internal static unsafe void ReleaseTreeHead(std.IntTreeBase* head)
     {
         delete((void*)*(int*)((nint)head + 4));
     }
 
-    internal static unsafe int* GetNodeKeyPointer(std.ju._Node* _Pnode)
+    internal static unsafe int* GetNodeKeyPointer(std.IntTreeValue._Node* _Pnode)
     {
         return (int*)((nint)_Pnode + 12);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsKeyLess(std.ix* comparer, int* _Left, int* _Right)
+    internal static unsafe bool IsKeyLess(std.IntComparer* comparer, int* _Left, int* _Right)
     {
         return *_Left < *_Right;
     }
 
-    internal static unsafe std.iw* CreateTreeIterator(std.iw* iterator, std.ju._Node* _Pnode, std.jt* _Plist)
+    internal static unsafe std.IntTreeIterator* CreateTreeIterator(std.IntTreeIterator* iterator, std.IntTreeValue._Node* _Pnode, std.IntTreeBase* _Plist)
     {
         *(int*)iterator = (int)_Pnode;
         return iterator;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsTreeIteratorEqual(std.iw* iterator, std.iw* _Right)
+    internal static unsafe bool IsTreeIteratorEqual(std.IntTreeIterator* iterator, std.IntTreeIterator* _Right)
     {
         return *(int*)iterator == *(int*)_Right;
     }
 
-    internal static unsafe std.ju._Node* GetTreeHeadNode(std.jv* head)
+    internal static unsafe std.IntTreeValue._Node* GetTreeHeadNode(std.IntTreeConstIterator* head)
     {
-        return (std.ju._Node*)*(int*)head;
+        return (std.IntTreeValue._Node*)*(int*)head;
     }
 
-    internal static unsafe std.jk* FindNodeByKey(std.jj* map, std.jk* result, uint* _Keyval)
+    internal static unsafe std.UIntTreeIterator* FindNodeByKey(std.UIntPairTree* map, std.UIntTreeIterator* result, uint* _Keyval)
     {
         *(int*)result = (int)FindMapNode(map, _Keyval);
         return result;
     }
 
-    internal static unsafe std.jz._Node** GetNodeChildrenPointer(std.jj* map)
+    internal static unsafe std.UIntTreeValue._Node** GetNodeChildrenPointer(std.UIntPairTree* map)
     {
-        return (std.jz._Node**)*(int*)((nint)map + 4);
+        return (std.UIntTreeValue._Node**)*(int*)((nint)map + 4);
     }
 
-    internal static unsafe void ReleaseNodeHead(std.ka* head)
+    internal static unsafe void ReleaseNodeHead(std.UIntTreeBase* head)
     {
         delete((void*)*(int*)((nint)head + 4));
     }
 
-    internal static unsafe uint* GetNodeKeyUnsigned(std.jz._Node* _Pnode)
+    internal static unsafe uint* GetNodeKeyUnsigned(std.UIntTreeValue._Node* _Pnode)
     {
         return (uint*)((nint)_Pnode + 12);
     }
@@ -762,46 +762,46 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsUnsignedKeyLess(std.iy* comparer, uint* _Left, uint* _Right)
+    internal static unsafe bool IsUnsignedKeyLess(std.UIntComparer* comparer, uint* _Left, uint* _Right)
     {
         return *_Left < *_Right;
     }
 
-    internal static unsafe std.jk* CreateNodeIterator(std.jk* iterator, std.jz._Node* _Pnode, std.ka* _Plist)
+    internal static unsafe std.UIntTreeIterator* CreateNodeIterator(std.UIntTreeIterator* iterator, std.UIntTreeValue._Node* _Pnode, std.UIntTreeBase* _Plist)
     {
         *(int*)iterator = (int)_Pnode;
         return iterator;
     }
 
-    internal static unsafe std.jn* GetNodeValueRef(std.jk* iterator)
+    internal static unsafe std.UIntPair* GetNodeValueRef(std.UIntTreeIterator* iterator)
     {
-        return (std.jn*)(*(int*)iterator + 12);
+        return (std.UIntPair*)(*(int*)iterator + 12);
     }
 
-    internal static unsafe std.jk* ClearNodeIterator(std.jk* iterator)
+    internal static unsafe std.UIntTreeIterator* ClearNodeIterator(std.UIntTreeIterator* iterator)
     {
-        ClearNodePointer((std.kb*)iterator);
+        ClearIteratorBase((std.TreeIteratorBase*)iterator);
         return iterator;
     }
 
-    internal static unsafe std.jz._Node* GetNodeHeadPointer(std.kb* head)
+    internal static unsafe std.UIntTreeValue._Node* GetNodeHeadPointer(std.TreeIteratorBase* head)
     {
-        return (std.jz._Node*)*(int*)head;
+        return (std.UIntTreeValue._Node*)*(int*)head;
     }
 
-    internal static unsafe std.jn* MakeNodePair(std.jn* pair, uint* _Val1, uint* _Val2)
+    internal static unsafe std.UIntPair* MakeNodePair(std.UIntPair* pair, uint* _Val1, uint* _Val2)
     {
         *(int*)pair = *(int*)_Val1;
         *(int*)((nint)pair + 4) = *(int*)_Val2;
         return pair;
     }
 
-    internal static unsafe uint* AllocateUintBuffer(std.gt* allocator, uint _Count)
+    internal static unsafe uint* AllocateUintBuffer(std.UIntAllocator* allocator, uint _Count)
     {
         return AllocateUIntMemory(_Count, 0);
     }
 
-    internal static unsafe std.kc* MakePropertyValuePair(std.kc* pair, PXCCapture.Device.Property* _Val1, float* _Val2)
+    internal static unsafe std.PropertyPair* MakePropertyValuePair(std.PropertyPair* pair, PXCCapture.Device.Property* _Val1, float* _Val2)
     {
         *(int*)pair = *(int*)_Val1;
         *(float*)((nint)pair + 4) = *_Val2;
@@ -858,14 +858,14 @@ internal partial class Module1
         return (FrameCallbacks.CallbackImpl*)callback;
     }
 
-    internal static unsafe uint GetVideoProfileCount(std.fv* vector)
+    internal static unsafe uint GetVideoProfileCount(std.VideoProfileVector* vector)
     {
         // Video profile entries are 68 bytes. Count here uses the capacity pointer at offset 8, so
         // it is the reserved size, not the used size.
         return (uint)((*(int*)((nint)vector + 8) - *(int*)vector) / 68);
     }
 
-    internal static unsafe uint GetVideoProfileMaxSize(std.fv* vector)
+    internal static unsafe uint GetVideoProfileMaxSize(std.VideoProfileVector* vector)
     {
         return 63161283u;
     }
@@ -875,7 +875,7 @@ internal partial class Module1
     /// and the requested count wins. Example: a capacity of 10 grows to 15, or to the request if
     /// that is larger.
     /// </summary>
-    internal static unsafe uint GrowVideoProfileCapacity(std.fv* vector, uint _Count)
+    internal static unsafe uint GrowVideoProfileCapacity(std.VideoProfileVector* vector, uint _Count)
     {
         uint grown;
         uint capacity = (uint)((*(int*)((nint)vector + 8) - *(int*)vector) / 68);
@@ -900,17 +900,17 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe uint GetAudioProfileCount(std.fx* vector)
+    internal static unsafe uint GetAudioProfileCount(std.AudioProfileVector* vector)
     {
         return (uint)(*(int*)((nint)vector + 8) - *(int*)vector >> 6);
     }
 
-    internal static unsafe uint GetAudioProfileMaxSize(std.fx* vector)
+    internal static unsafe uint GetAudioProfileMaxSize(std.AudioProfileVector* vector)
     {
         return 67108863u;
     }
 
-    internal static unsafe uint GrowAudioProfileCapacity(std.fx* vector, uint _Count)
+    internal static unsafe uint GrowAudioProfileCapacity(std.AudioProfileVector* vector, uint _Count)
     {
         uint grown;
         // Audio profile entries are 64 bytes, hence the shift by 6. The growth rule is the same
@@ -935,17 +935,17 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe uint GetStreamInfoCount(std.fy* vector)
+    internal static unsafe uint GetStreamInfoCount(std.StreamInfoVector* vector)
     {
         return (uint)(*(int*)((nint)vector + 8) - *(int*)vector >> 5);
     }
 
-    internal static unsafe uint GetStreamInfoMaxSize(std.fy* vector)
+    internal static unsafe uint GetStreamInfoMaxSize(std.StreamInfoVector* vector)
     {
         return 134217727u;
     }
 
-    internal static unsafe uint GrowStreamInfoCapacity(std.fy* vector, uint _Count)
+    internal static unsafe uint GrowStreamInfoCapacity(std.StreamInfoVector* vector, uint _Count)
     {
         uint grown;
         // Stream info entries are 32 bytes, so the shift is 5.
@@ -969,17 +969,17 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe uint GetDeviceInfoCount(std.gd* vector)
+    internal static unsafe uint GetDeviceInfoCount(std.DeviceInfoVector* vector)
     {
         return (uint)((*(int*)((nint)vector + 8) - *(int*)vector) / 1056);
     }
 
-    internal static unsafe uint GetDeviceInfoMaxSize(std.gd* vector)
+    internal static unsafe uint GetDeviceInfoMaxSize(std.DeviceInfoVector* vector)
     {
         return 4067203u;
     }
 
-    internal static unsafe uint GrowDeviceInfoCapacity(std.gd* vector, uint _Count)
+    internal static unsafe uint GrowDeviceInfoCapacity(std.DeviceInfoVector* vector, uint _Count)
     {
         uint grown;
         // Device info entries are 1056 bytes, matching the device-count checks in playback
@@ -1004,21 +1004,21 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe uint GetSampleListCapacity(std.jg* list)
+    internal static unsafe uint GetSampleListCapacity(std.SampleList* list)
     {
         return (uint)(*(int*)((nint)list + 8) - *(int*)list >> 4);
     }
 
-    internal static unsafe uint GetSampleListMaxSize(std.jg* list)
+    internal static unsafe uint GetSampleListMaxSize(std.SampleList* list)
     {
         return 268435455u;
     }
 
-    internal static unsafe void ClearSampleRange(std.jg* list, std.jh* _First, std.jh* _Last)
+    internal static unsafe void ClearSampleRange(std.SampleList* list, std.SampleEntry* _First, std.SampleEntry* _Last)
     {
     }
 
-    internal static unsafe uint GrowSampleListCapacity(std.jg* list, uint _Count)
+    internal static unsafe uint GrowSampleListCapacity(std.SampleList* list, uint _Count)
     {
         uint grown;
         // Sample entries are 16 bytes. A capacity of 0 grows to 0, so the requested count decides
@@ -1043,12 +1043,12 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe void FreeSampleEntry(std.jo* allocator, std.jh* _Ptr, uint count)
+    internal static unsafe void FreeSampleEntry(std.SampleEntryAllocator* allocator, std.SampleEntry* _Ptr, uint count)
     {
         delete((void*)_Ptr);
     }
 
-    internal static unsafe int* GetTreeNodeKeyPointer(std.ju._Node* _Pnode)
+    internal static unsafe int* GetTreeNodeKeyPointer(std.IntTreeValue._Node* _Pnode)
     {
         return (int*)((nint)_Pnode + 12);
     }
@@ -1058,25 +1058,25 @@ internal partial class Module1
         return _Val;
     }
 
-    internal static unsafe void FreeTreeNode(std.kg* allocator, std.ju._Node* _Ptr, uint count)
+    internal static unsafe void FreeTreeNode(std.IntTreeNodeAllocator* allocator, std.IntTreeValue._Node* _Ptr, uint count)
     {
         delete((void*)_Ptr);
     }
 
-    internal static unsafe std.jv* CreateTreeHeadIterator(std.jv* iterator, std.ju._Node* _Pnode, std.jt* _Plist)
+    internal static unsafe std.IntTreeConstIterator* CreateTreeHeadIterator(std.IntTreeConstIterator* iterator, std.IntTreeValue._Node* _Pnode, std.IntTreeBase* _Plist)
     {
         *(int*)iterator = (int)_Pnode;
         return iterator;
     }
 
-    internal static unsafe std.jz._Node** GetNodeChildrenPointerCast(std.jz._Node* _Pnode)
+    internal static unsafe std.UIntTreeValue._Node** GetNodeChildrenPointerCast(std.UIntTreeValue._Node* _Pnode)
     {
-        return (std.jz._Node**)_Pnode;
+        return (std.UIntTreeValue._Node**)_Pnode;
     }
 
-    internal static unsafe std.jn* GetNodeValueOffset(std.jz._Node* _Pnode)
+    internal static unsafe std.UIntPair* GetNodeValueOffset(std.UIntTreeValue._Node* _Pnode)
     {
-        return (std.jn*)((nint)_Pnode + 12);
+        return (std.UIntPair*)((nint)_Pnode + 12);
     }
 
     [SpecialName]
@@ -1085,53 +1085,53 @@ internal partial class Module1
         return iterator;
     }
 
-    internal static unsafe void FreeTreeNodeEntry(std.kh* allocator, std.jz._Node* _Ptr, uint count)
+    internal static unsafe void FreeTreeNodeEntry(std.UIntTreeNodeAllocator* allocator, std.UIntTreeValue._Node* _Ptr, uint count)
     {
         delete((void*)_Ptr);
     }
 
-    internal static unsafe std.iv* CreateSetIterator(std.iv* iterator, std.jz._Node* _Pnode, std.ka* _Plist)
+    internal static unsafe std.UIntTreeConstIterator* CreateSetIterator(std.UIntTreeConstIterator* iterator, std.UIntTreeValue._Node* _Pnode, std.UIntTreeBase* _Plist)
     {
         *(int*)iterator = (int)_Pnode;
         return iterator;
     }
 
-    internal static unsafe std.jn* GetSetNodeValue(std.iv* iterator)
+    internal static unsafe std.UIntPair* GetSetNodeValue(std.UIntTreeConstIterator* iterator)
     {
-        return (std.jn*)(*(int*)iterator + 12);
+        return (std.UIntPair*)(*(int*)iterator + 12);
     }
 
-    internal static unsafe std.iv* ClearSetIterator(std.iv* iterator)
+    internal static unsafe std.UIntTreeConstIterator* ClearSetIterator(std.UIntTreeConstIterator* iterator)
     {
-        ClearNodePointer((std.kb*)iterator);
+        ClearIteratorBase((std.TreeIteratorBase*)iterator);
         return iterator;
     }
 
-    internal static unsafe std.ki* MakeUintPair(std.ki* pair, uint* _Val1, uint* _Val2)
+    internal static unsafe std.UIntPairValue* MakeUintPair(std.UIntPairValue* pair, uint* _Val1, uint* _Val2)
     {
         *(int*)pair = *(int*)_Val1;
         *(int*)((nint)pair + 4) = *(int*)_Val2;
         return pair;
     }
 
-    internal static unsafe uint GetMaxSizeUint(std.ge* allocator)
+    internal static unsafe uint GetMaxSizeUint(std.Buffer* allocator)
     {
         return 1073741823u;
     }
 
-    internal static unsafe uint** AllocateUintArray(std.hm* allocator, uint _Count)
+    internal static unsafe uint** AllocateUintArray(std.PointerAllocator* allocator, uint _Count)
     {
         return AllocateUIntPointerMemory(_Count, 0);
     }
 
-    internal static unsafe std.kj* MakeStreamPropertyPair(std.kj* pair, PXCCapture.Device.Property* _Val1, float* _Val2)
+    internal static unsafe std.PropertyPair* MakeStreamPropertyPair(std.PropertyPair* pair, PXCCapture.Device.Property* _Val1, float* _Val2)
     {
         *(int*)pair = *(int*)_Val1;
         *(float*)((nint)pair + 4) = *_Val2;
         return pair;
     }
 
-    internal static unsafe std.jq* CreateSampleIterator(std.jq* iterator, std.jh* _Parg, std._Container_base0* _Pvector)
+    internal static unsafe std.SampleListIterator* CreateSampleIterator(std.SampleListIterator* iterator, std.SampleEntry* _Parg, std._Container_base0* _Pvector)
     {
         *(int*)iterator = (int)_Parg;
         return iterator;
@@ -1148,95 +1148,94 @@ internal partial class Module1
         return AllocateVideoProfileMemory(_Count, 0);
     }
 
-    internal static unsafe PXCCapture.AudioStream.ProfileInfo* AllocateAudioProfiles(std.gi* allocator, uint _Count)
+    internal static unsafe PXCCapture.AudioStream.ProfileInfo* AllocateAudioProfiles(std.AudioProfileAllocator* allocator, uint _Count)
     {
         return AllocateAudioProfileMemory(_Count, 0);
     }
 
-    internal static unsafe uint GetAudioProfileMaxCount(std.gi* allocator)
+    internal static unsafe uint GetAudioProfileMaxCount(std.AudioProfileAllocator* allocator)
     {
         return 67108863u;
     }
 
-    internal static unsafe PXCCapture.Device.StreamInfo* AllocateStreamInfos(std.gk* allocator, uint _Count)
+    internal static unsafe PXCCapture.Device.StreamInfo* AllocateStreamInfos(std.StreamInfoAllocator* allocator, uint _Count)
     {
         return AllocateStreamInfoMemory(_Count, 0);
     }
 
-    internal static unsafe uint GetStreamInfoMaxCount(std.gk* allocator)
+    internal static unsafe uint GetStreamInfoMaxCount(std.StreamInfoAllocator* allocator)
     {
         return 134217727u;
     }
 
-    internal static unsafe PXCCapture.DeviceInfo* AllocateDeviceInfos(std.gq* allocator, uint _Count)
+    internal static unsafe PXCCapture.DeviceInfo* AllocateDeviceInfos(std.DeviceInfoAllocator* allocator, uint _Count)
     {
         return AllocateDeviceInfoMemory(_Count, 0);
     }
 
-    internal static unsafe uint GetDeviceInfoMaxCount(std.gq* allocator)
+    internal static unsafe uint GetDeviceInfoMaxCount(std.DeviceInfoAllocator* allocator)
     {
         return 4067203u;
     }
 
-    internal static unsafe std.jh* AllocateSampleEntries(std.jo* allocator, uint _Count)
+    internal static unsafe std.SampleEntry* AllocateSampleEntries(std.SampleEntryAllocator* allocator, uint _Count)
     {
         return AllocateSampleEntryMemory(_Count, 0);
     }
 
-    internal static unsafe uint GetSampleEntryMaxCount(std.jo* allocator)
+    internal static unsafe uint GetSampleEntryMaxCount(std.SampleEntryAllocator* allocator)
     {
         return 268435455u;
     }
 
-    internal static unsafe std.ju._Node** GetTreeRootSlot(std.ji* tree)
+    internal static unsafe std.IntTreeValue._Node** GetTreeRootSlot(std.IntTree* tree)
     {
-        return (std.ju._Node**)*(int*)((nint)tree + 4);
+        return (std.IntTreeValue._Node**)*(int*)((nint)tree + 4);
     }
 
-    internal static unsafe std.ju._Node** GetTreeHeadSlot(std.ji* tree)
+    internal static unsafe std.IntTreeValue._Node** GetTreeHeadSlot(std.IntTree* tree)
     {
         // The tree head node is at offset 4. Its second pointer slot is where the root is reached
         // from the head.
-        return (std.ju._Node**)(*(int*)((nint)tree + 4) + 4);
+        return (std.IntTreeValue._Node**)(*(int*)((nint)tree + 4) + 4);
     }
 
-    internal static unsafe sbyte* GetNodeFlagPointer(std.ju._Node* _Pnode)
+    internal static unsafe sbyte* GetNodeColorPointer(std.IntTreeValue._Node* _Pnode)
     {
-        // Node layout: three link pointers at 0, 4 and 8, the key or value at 12, and single-byte
-        // fields at 16 and 17.
+        // Node layout: three link pointers at 0, 4 and 8, the key or value at 12, the colour byte
+        // at 16 and the is-nil byte at 17.
         return (sbyte*)((nint)_Pnode + 16);
     }
 
-    internal static unsafe sbyte* GetNodeColorPointer(std.ju._Node* _Pnode)
+    internal static unsafe sbyte* GetNodeIsNilPointer(std.IntTreeValue._Node* _Pnode)
     {
         return (sbyte*)((nint)_Pnode + 17);
     }
 
-    internal static unsafe std.ju._Node** CastNodeToChildSlot(std.ju._Node* _Pnode)
+    internal static unsafe std.IntTreeValue._Node** GetNodeLeftSlot(std.IntTreeValue._Node* _Pnode)
     {
-        return (std.ju._Node**)_Pnode;
+        return (std.IntTreeValue._Node**)_Pnode;
     }
 
-    internal static unsafe std.ju._Node** GetNodeRightSlot(std.ju._Node* _Pnode)
+    internal static unsafe std.IntTreeValue._Node** GetNodeParentSlot(std.IntTreeValue._Node* _Pnode)
     {
-        return (std.ju._Node**)((nint)_Pnode + 4);
+        return (std.IntTreeValue._Node**)((nint)_Pnode + 4);
     }
 
     /// <summary>
-    /// The slot at offset 8 is named left here while offset 4 is named right. The accessors go by
-    /// these offsets and not by the usual order of the fields.
+    /// The left link is at offset 0, the parent at 4 and the right link at 8.
     /// </summary>
-    internal static unsafe std.ju._Node** GetNodeLeftSlot(std.ju._Node* _Pnode)
+    internal static unsafe std.IntTreeValue._Node** GetNodeRightSlot(std.IntTreeValue._Node* _Pnode)
     {
-        return (std.ju._Node**)((nint)_Pnode + 8);
+        return (std.IntTreeValue._Node**)((nint)_Pnode + 8);
     }
 
-    internal static unsafe std.ju* CreateTreeWithComparer(std.ju* tree, std.ix* _Parg, std.IntAllocator* _Al)
+    internal static unsafe std.IntTreeValue* CreateTreeWithComparer(std.IntTreeValue* tree, std.IntComparer* _Parg, std.IntAllocator* _Al)
     {
         return tree;
     }
 
-    internal static unsafe std.ju._Node* AllocateTreeNodes(std.kg* allocator, uint _Count)
+    internal static unsafe std.IntTreeValue._Node* AllocateTreeNodes(std.IntTreeNodeAllocator* allocator, uint _Count)
     {
         return AllocateIntTreeNodeMemory(_Count, 0);
     }

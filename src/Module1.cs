@@ -13,7 +13,7 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe void DestroyNode(std.Tree._Node* _Ptr)
+    internal static unsafe void DestroyNode(std.List._Node* _Ptr)
     {
     }
 
@@ -83,7 +83,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe std.NodeIterator2* ForwardBzRef(std.NodeIterator2* _Arg)
+    internal static unsafe std.ListIterator* ForwardListIteratorRef(std.ListIterator* _Arg)
     {
         return _Arg;
     }
@@ -93,7 +93,7 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe std.NodeSlot* ResetVectorFields(std.NodeSlot* c)
+    internal static unsafe std.IntVector* ResetVectorFields(std.IntVector* c)
     {
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -101,7 +101,7 @@ internal partial class Module1
         return c;
     }
 
-    internal static unsafe std.NodeSlot* AssignVector(std.NodeSlot* c, std.NodeSlot* _Right)
+    internal static unsafe std.IntVector* AssignVector(std.IntVector* c, std.IntVector* _Right)
     {
         MoveVectorFrom(c, _Right);
         return c;
@@ -111,7 +111,7 @@ internal partial class Module1
     /// Frees the block and leaves all three fields zero. An empty vector (begin 0) skips the
     /// delete, so calling this twice is harmless.
     /// </summary>
-    internal static unsafe void FreeVector(std.NodeSlot* c)
+    internal static unsafe void FreeVector(std.IntVector* c)
     {
         bool flag = *(int*)c != 0;
         if (flag)
@@ -130,7 +130,7 @@ internal partial class Module1
     /// Moves the storage of _Right into c. The self-check matters: without it, c's block would be
     /// freed and the freed pointers copied back into c.
     /// </summary>
-    internal static unsafe void MoveVectorFrom(std.NodeSlot* c, std.NodeSlot* _Right)
+    internal static unsafe void MoveVectorFrom(std.IntVector* c, std.IntVector* _Right)
     {
         bool flag = (IntPtr)c != (IntPtr)_Right;
         if (flag)
@@ -164,7 +164,7 @@ internal partial class Module1
     /// <summary>
     /// Same release as FreeVector. The vector stays usable afterwards as an empty one.
     /// </summary>
-    internal static unsafe void ClearVector(std.NodeSlot* c)
+    internal static unsafe void ClearVector(std.IntVector* c)
     {
         bool flag = *(int*)c != 0;
         if (flag)
@@ -179,7 +179,7 @@ internal partial class Module1
         *(int*)((IntPtr)c + 8) = 0;
     }
 
-    internal static unsafe std.dy* InitEmptyBuffer(std.dy* c, std.IntAllocator* _Al)
+    internal static unsafe std.IntVectorStorage* InitEmptyBuffer(std.IntVectorStorage* c, std.IntAllocator* _Al)
     {
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -187,7 +187,7 @@ internal partial class Module1
         return c;
     }
 
-    internal static unsafe void ReleaseBuffer(std.dy* c)
+    internal static unsafe void ReleaseBuffer(std.IntVectorStorage* c)
     {
     }
 
@@ -206,7 +206,7 @@ internal partial class Module1
     /// Appends *_Val at the end. The fields are begin at +0, end at +4 and capacity end at +8. Each
     /// is read as a 4-byte address, so this layout only holds in a 32-bit process.
     /// </summary>
-    internal static unsafe void InsertIntAtEnd(std.NodeSlot* c, int* _Val)
+    internal static unsafe void InsertIntAtEnd(std.IntVector* c, int* _Val)
     {
         uint last = (uint)(*(int*)((IntPtr)c + 4));
         // True when _Val points into this vector's own elements, within the half-open range
@@ -290,12 +290,12 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe std.IntAllocator* ForwardIntRefAsResult(std.NodeSlot* c, std.IntAllocator* d)
+    internal static unsafe std.IntAllocator* ForwardIntRefAsResult(std.IntVector* c, std.IntAllocator* d)
     {
         return d;
     }
 
-    internal static unsafe int* IteratorCurrent(std.DmIterator* c)
+    internal static unsafe int* IteratorCurrent(std.IntConstIterator* c)
     {
         return (int*)*(int*)c;
     }
@@ -303,24 +303,24 @@ internal partial class Module1
     /// <summary>
     /// Moves forward by one 4-byte int.
     /// </summary>
-    internal static unsafe std.DmIterator* IteratorAdvance(std.DmIterator* c)
+    internal static unsafe std.IntConstIterator* IteratorAdvance(std.IntConstIterator* c)
     {
         *(int*)c = *(int*)c + 4;
         return c;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsPointerInRange(std.NodeSlot* c, int* _Ptr)
+    internal static unsafe bool IsPointerInRange(std.IntVector* c, int* _Ptr)
     {
         // Half-open check with unsigned compares: begin is inside the range and end is not.
         return !((uint)_Ptr >= (uint)(*(int*)((IntPtr)c + 4))) && !((uint)(*(int*)c) > (uint)_Ptr);
     }
 
-    internal static unsafe void NoOpRangeCheck(std.NodeSlot* c, int* _First, int* _Last)
+    internal static unsafe void NoOpRangeCheck(std.IntVector* c, int* _First, int* _Last)
     {
     }
 
-    internal static unsafe int* IteratorCurrentAf(std.IntIterator* c)
+    internal static unsafe int* IteratorCurrent(std.IntIterator* c)
     {
         return (int*)*(int*)c;
     }
@@ -328,7 +328,7 @@ internal partial class Module1
     /// <summary>
     /// Moves forward by one 4-byte int, as IteratorAdvance does.
     /// </summary>
-    internal static unsafe std.IntIterator* IteratorAdvanceAf(std.IntIterator* c)
+    internal static unsafe std.IntIterator* IteratorAdvance(std.IntIterator* c)
     {
         *(int*)c = *(int*)c + 4;
         return c;
@@ -365,9 +365,9 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void ConstructVectorAt(std.DiAllocator* _Alval, std.NodeSlot* _Pdest, std.NodeSlot* _Src)
+    internal static unsafe void ConstructVectorAt(std.IntVectorAllocator* _Alval, std.IntVector* _Pdest, std.IntVector* _Src)
     {
-        std.NodeSlot* ptr = _Pdest;
+        std.IntVector* ptr = _Pdest;
         bool flag = false;
         try
         {
@@ -398,7 +398,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void DestroyVectorAt(std.DiAllocator* _Alval, std.NodeSlot* _Pdest)
+    internal static unsafe void DestroyVectorAt(std.IntVectorAllocator* _Alval, std.IntVector* _Pdest)
     {
         bool flag = *(int*)_Pdest != 0;
         if (flag)
@@ -435,7 +435,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe std.NodeSlot* ForwardVectorRef(std.NodeSlot* _Arg)
+    internal static unsafe std.IntVector* ForwardVectorRef(std.IntVector* _Arg)
     {
         return _Arg;
     }
@@ -462,7 +462,7 @@ internal partial class Module1
         return null;
     }
 
-    internal static unsafe PXCCapture.VideoStream.DataDesc** CopyVideoDescs(PXCCapture.VideoStream.DataDesc** _First, PXCCapture.VideoStream.DataDesc** _Last, PXCCapture.VideoStream.DataDesc** _Dest, std.DkAllocator* _Al, PXCCapture.VideoStream.DataDesc** _Hint, std._Scalar_ptr_iterator_tag _Tag)
+    internal static unsafe PXCCapture.VideoStream.DataDesc** CopyVideoDescs(PXCCapture.VideoStream.DataDesc** _First, PXCCapture.VideoStream.DataDesc** _Last, PXCCapture.VideoStream.DataDesc** _Dest, std.DataDescAllocator* _Al, PXCCapture.VideoStream.DataDesc** _Hint, std._Scalar_ptr_iterator_tag _Tag)
     {
         uint n = (uint)(((int)_Last - (int)_First >> 2) * 4);
         return (PXCCapture.VideoStream.DataDesc**)((IntPtr)memmove(_Dest, _First, n) + (int)n);
@@ -488,7 +488,7 @@ internal partial class Module1
         return (PXCCapture.AudioStream.DataDesc**)((IntPtr)memmove(_Dest, _First, n) + (int)n);
     }
 
-    internal static unsafe std.NodeIterator2* ForwardBzRefAgain(std.NodeIterator2* _Arg)
+    internal static unsafe std.ListIterator* ForwardListIteratorRefAgain(std.ListIterator* _Arg)
     {
         return _Arg;
     }
@@ -498,7 +498,7 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe std.NodeSlot* ForwardVectorRefAgain(std.NodeSlot* _Arg)
+    internal static unsafe std.IntVector* ForwardVectorRefAgain(std.IntVector* _Arg)
     {
         return _Arg;
     }
@@ -574,9 +574,9 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void ConstructVectorValueAt(std.DiAllocator* c, std.NodeSlot* _Ptr, std.NodeSlot* _Val)
+    internal static unsafe void ConstructVectorValueAt(std.IntVectorAllocator* c, std.IntVector* _Ptr, std.IntVector* _Val)
     {
-        std.NodeSlot* ptr = _Ptr;
+        std.IntVector* ptr = _Ptr;
         bool flag = false;
         try
         {
@@ -606,7 +606,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void DestroyVectorPtrAt(std.DiAllocator* c, std.NodeSlot* _Ptr)
+    internal static unsafe void DestroyVectorPtrAt(std.IntVectorAllocator* c, std.IntVector* _Ptr)
     {
         bool flag = *(int*)_Ptr != 0;
         if (flag)
@@ -648,7 +648,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe std.NodeSlot* MoveConstructVector(std.NodeSlot* c, std.NodeSlot* _Right)
+    internal static unsafe std.IntVector* MoveConstructVector(std.IntVector* c, std.IntVector* _Right)
     {
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -674,7 +674,7 @@ internal partial class Module1
         return c;
     }
 
-    internal static unsafe void DestroyVectorStorage(std.NodeSlot* _Ptr)
+    internal static unsafe void DestroyVectorStorage(std.IntVector* _Ptr)
     {
         bool flag = *(int*)_Ptr != 0;
         if (flag)
@@ -693,7 +693,7 @@ internal partial class Module1
     /// Frees the block, and with bit 0 of __flags set it also deletes the vector object itself. In
     /// that case the returned pointer refers to freed memory and must not be dereferenced.
     /// </summary>
-    internal static unsafe void* ReleaseVectorMemory(std.NodeSlot* c, uint __flags)
+    internal static unsafe void* ReleaseVectorMemory(std.IntVector* c, uint __flags)
     {
         bool flag = *(int*)c != 0;
         if (flag)
@@ -828,11 +828,11 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void NoOpFn(std.fn* c)
+    internal static unsafe void NoOpBufferIterator(std.BufferIterator* c)
     {
     }
 
-    internal static unsafe void NoOpFo(std.fo* c)
+    internal static unsafe void NoOpBufferConstIterator(std.BufferConstIterator* c)
     {
     }
 
@@ -850,7 +850,7 @@ internal partial class Module1
         return (PXCScheduler.SyncPoint*)*(int*)c;
     }
 
-    internal static unsafe std.fv* ResetProfileVector(std.fv* c)
+    internal static unsafe std.VideoProfileVector* ResetProfileVector(std.VideoProfileVector* c)
     {
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -858,7 +858,7 @@ internal partial class Module1
         return c;
     }
 
-    internal static unsafe void FreeProfileVector(std.fv* c)
+    internal static unsafe void FreeProfileVector(std.VideoProfileVector* c)
     {
         bool flag = *(int*)c != 0;
         if (flag)
@@ -873,13 +873,13 @@ internal partial class Module1
         *(int*)((IntPtr)c + 8) = 0;
     }
 
-    internal static unsafe std.fw* BeginProfileIterator(std.fv* c, std.fw* d)
+    internal static unsafe std.VideoProfileIterator* BeginProfileIterator(std.VideoProfileVector* c, std.VideoProfileIterator* d)
     {
         *(int*)d = *(int*)c;
         return d;
     }
 
-    internal static unsafe std.fw* EndProfileIterator(std.fv* c, std.fw* d)
+    internal static unsafe std.VideoProfileIterator* EndProfileIterator(std.VideoProfileVector* c, std.VideoProfileIterator* d)
     {
         *(int*)d = *(int*)((IntPtr)c + 4);
         return d;
@@ -889,7 +889,7 @@ internal partial class Module1
     /// The count is the byte distance divided by the 68-byte element size. Example: begin 0x1000
     /// and end 0x1088 span 136 bytes, which gives 2.
     /// </summary>
-    internal static unsafe uint ProfileCount(std.fv* c)
+    internal static unsafe uint ProfileCount(std.VideoProfileVector* c)
     {
         return (uint)((*(int*)((IntPtr)c + 4) - *(int*)c) / 68);
     }
@@ -898,12 +898,12 @@ internal partial class Module1
     /// No bounds check is made, so _Pos must be below ProfileCount. The element lies _Pos * 68
     /// bytes past begin.
     /// </summary>
-    internal static unsafe PXCCapture.VideoStream.ProfileInfo* ProfileAt(std.fv* c, uint _Pos)
+    internal static unsafe PXCCapture.VideoStream.ProfileInfo* ProfileAt(std.VideoProfileVector* c, uint _Pos)
     {
         return (PXCCapture.VideoStream.ProfileInfo*)((int)(_Pos * 68u) + *(int*)c);
     }
 
-    internal static unsafe std.fx* ResetAudioProfileVector(std.fx* c)
+    internal static unsafe std.AudioProfileVector* ResetAudioProfileVector(std.AudioProfileVector* c)
     {
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -911,7 +911,7 @@ internal partial class Module1
         return c;
     }
 
-    internal static unsafe void FreeAudioProfileVector(std.fx* c)
+    internal static unsafe void FreeAudioProfileVector(std.AudioProfileVector* c)
     {
         bool flag = *(int*)c != 0;
         if (flag)
@@ -926,19 +926,19 @@ internal partial class Module1
         *(int*)((IntPtr)c + 8) = 0;
     }
 
-    internal static unsafe uint AudioProfileCount(std.fx* c)
+    internal static unsafe uint AudioProfileCount(std.AudioProfileVector* c)
     {
         // The shift by 6 divides by the 64-byte element size. Example: a 192-byte span gives 3.
         return (uint)(*(int*)((IntPtr)c + 4) - *(int*)c >> 6);
     }
 
-    internal static unsafe PXCCapture.AudioStream.ProfileInfo* AudioProfileAt(std.fx* c, uint _Pos)
+    internal static unsafe PXCCapture.AudioStream.ProfileInfo* AudioProfileAt(std.AudioProfileVector* c, uint _Pos)
     {
         // _Pos must be below AudioProfileCount, and the stride is 64 bytes.
         return (PXCCapture.AudioStream.ProfileInfo*)((int)(_Pos * 64u) + *(int*)c);
     }
 
-    internal static unsafe std.fy* ResetStreamInfoVector(std.fy* c)
+    internal static unsafe std.StreamInfoVector* ResetStreamInfoVector(std.StreamInfoVector* c)
     {
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -946,7 +946,7 @@ internal partial class Module1
         return c;
     }
 
-    internal static unsafe void FreeStreamInfoVector(std.fy* c)
+    internal static unsafe void FreeStreamInfoVector(std.StreamInfoVector* c)
     {
         bool flag = *(int*)c != 0;
         if (flag)
@@ -961,19 +961,19 @@ internal partial class Module1
         *(int*)((IntPtr)c + 8) = 0;
     }
 
-    internal static unsafe uint StreamInfoCount(std.fy* c)
+    internal static unsafe uint StreamInfoCount(std.StreamInfoVector* c)
     {
         // The shift by 5 divides by the 32-byte element size.
         return (uint)(*(int*)((IntPtr)c + 4) - *(int*)c >> 5);
     }
 
-    internal static unsafe PXCCapture.Device.StreamInfo* StreamInfoAt(std.fy* c, uint _Pos)
+    internal static unsafe PXCCapture.Device.StreamInfo* StreamInfoAt(std.StreamInfoVector* c, uint _Pos)
     {
         // _Pos must be below StreamInfoCount, and the stride is 32 bytes.
         return (PXCCapture.Device.StreamInfo*)((int)(_Pos * 32u) + *(int*)c);
     }
 
-    internal unsafe static std.fz* ResetBufferVector(std.fz* c)
+    internal unsafe static std.BufferVector* ResetBufferVector(std.BufferVector* c)
     {
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -985,7 +985,7 @@ internal partial class Module1
     /// Unlike the other frees, this one hands the element range and the object at +12 to
     /// DestroyBufferRange while the block is still allocated. The delete must stay after that call.
     /// </summary>
-    internal unsafe static void FreeBufferVector(std.fz* c)
+    internal unsafe static void FreeBufferVector(std.BufferVector* c)
     {
         bool flag = *(int*)c != 0;
         if (flag)
@@ -993,7 +993,7 @@ internal partial class Module1
             std._Container_base0* ptr = (std._Container_base0*)c;
             OrphanAllIterators(ptr);
             std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-            DestroyBufferRange(*(int*)c, *(int*)((IntPtr)c + 4), (std.gm*)((IntPtr)c + 12), tag);
+            DestroyBufferRange(*(int*)c, *(int*)((IntPtr)c + 4), (std.BufferAllocator*)((IntPtr)c + 12), tag);
             void* memBlock = (void*)*(int*)c;
             delete(memBlock);
         }
@@ -1002,13 +1002,13 @@ internal partial class Module1
         *(int*)((IntPtr)c + 8) = 0;
     }
 
-    internal static unsafe std.ga* BufferAt(std.fz* c, uint _Pos)
+    internal static unsafe std.Buffer* BufferAt(std.BufferVector* c, uint _Pos)
     {
         // The stride is 24 bytes, matching BufferCount. _Pos must be below that count.
-        return (std.ga*)((int)(_Pos * 24u) + *(int*)c);
+        return (std.Buffer*)((int)(_Pos * 24u) + *(int*)c);
     }
 
-    internal static unsafe std.gb* ResetProfileListVector(std.gb* c)
+    internal static unsafe std.StreamProfileVector* ResetProfileListVector(std.StreamProfileVector* c)
     {
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -1016,7 +1016,7 @@ internal partial class Module1
         return c;
     }
 
-    internal static unsafe void FreeProfileListVector(std.gb* c)
+    internal static unsafe void FreeProfileListVector(std.StreamProfileVector* c)
     {
         bool flag = *(int*)c != 0;
         if (flag)
@@ -1031,7 +1031,7 @@ internal partial class Module1
         *(int*)((IntPtr)c + 8) = 0;
     }
 
-    internal static unsafe UtilCaptureImpl.DeviceImpl.StreamProfile* ProfileListAt(std.gb* c, uint _Pos)
+    internal static unsafe UtilCaptureImpl.DeviceImpl.StreamProfile* ProfileListAt(std.StreamProfileVector* c, uint _Pos)
     {
         // The stride is 68 bytes, matching ProfileListCount. _Pos must be below that count.
         return (UtilCaptureImpl.DeviceImpl.StreamProfile*)((int)(_Pos * 68u) + *(int*)c);
@@ -1053,7 +1053,7 @@ internal partial class Module1
         return (PXCAccelerator*)*(int*)c;
     }
 
-    internal static unsafe std.gd* ResetDeviceInfoVector(std.gd* c)
+    internal static unsafe std.DeviceInfoVector* ResetDeviceInfoVector(std.DeviceInfoVector* c)
     {
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -1061,7 +1061,7 @@ internal partial class Module1
         return c;
     }
 
-    internal static unsafe void FreeDeviceInfoVector(std.gd* c)
+    internal static unsafe void FreeDeviceInfoVector(std.DeviceInfoVector* c)
     {
         bool flag = *(int*)c != 0;
         if (flag)
@@ -1076,19 +1076,19 @@ internal partial class Module1
         *(int*)((IntPtr)c + 8) = 0;
     }
 
-    internal static unsafe uint DeviceInfoCount(std.gd* c)
+    internal static unsafe uint DeviceInfoCount(std.DeviceInfoVector* c)
     {
         // The count uses 1056-byte elements. Example: a 2112-byte span gives 2.
         return (uint)((*(int*)((IntPtr)c + 4) - *(int*)c) / 1056);
     }
 
-    internal static unsafe PXCCapture.DeviceInfo* DeviceInfoAt(std.gd* c, uint _Pos)
+    internal static unsafe PXCCapture.DeviceInfo* DeviceInfoAt(std.DeviceInfoVector* c, uint _Pos)
     {
         // _Pos must be below DeviceInfoCount, and the stride is 1056 bytes.
         return (PXCCapture.DeviceInfo*)((int)(_Pos * 1056u) + *(int*)c);
     }
 
-    internal static unsafe uint ContainerSize(std.ga* c)
+    internal static unsafe uint ContainerSize(std.Buffer* c)
     {
         return (uint)(*(int*)((IntPtr)c + 16));
     }
@@ -1097,7 +1097,7 @@ internal partial class Module1
     /// Removes one element from the container. The start index at +12 moves forward by one and
     /// wraps, and the count at +16 drops by one. An empty container (count 0) is left untouched.
     /// </summary>
-    internal static unsafe void DecrementContainerSize(std.ga* c)
+    internal static unsafe void DecrementContainerSize(std.Buffer* c)
     {
         uint size = (uint)(*(int*)((IntPtr)c + 16));
         bool flag = size != 0u;
@@ -1127,7 +1127,7 @@ internal partial class Module1
     /// <summary>
     /// Builds a position holding the container at +0, zero at +4 and the start index at +8.
     /// </summary>
-    internal static unsafe std.fn* CopyRangeStart(std.ge* c, std.fn* d)
+    internal static unsafe std.BufferIterator* CopyRangeStart(std.Buffer* c, std.BufferIterator* d)
     {
         uint val = (uint)(*(int*)((IntPtr)c + 12));
         *(int*)((IntPtr)d + 4) = 0;
@@ -1136,7 +1136,7 @@ internal partial class Module1
         return d;
     }
 
-    internal static unsafe std.fn* CopyRangeEnd(std.ge* c, std.fn* d)
+    internal static unsafe std.BufferIterator* CopyRangeEnd(std.Buffer* c, std.BufferIterator* d)
     {
         // The end position is start plus count with no wrap applied. Example: a start of 6 and a
         // count of 3 give 9.
@@ -1147,20 +1147,20 @@ internal partial class Module1
         return d;
     }
 
-    internal static unsafe uint* RangeIterator(std.fn* c)
+    internal static unsafe uint* RangeIterator(std.BufferIterator* c)
     {
-        return BufferPositionElement((std.fo*)c);
+        return BufferIteratorElement((std.BufferConstIterator*)c);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool IsDifferentFo(std.fo* c, std.fo* _Right)
+    internal unsafe static bool IsDifferentBufferIterator(std.BufferConstIterator* c, std.BufferConstIterator* _Right)
     {
         // Only the indices at +8 are compared and the container field is ignored, so both
         // positions must come from the same container.
         return *(int*)((IntPtr)c + 8) != *(int*)((IntPtr)_Right + 8);
     }
 
-    internal static unsafe PXCCapture.VideoStream.ProfileInfo* ProfileInfoPtr(std.fw* c)
+    internal static unsafe PXCCapture.VideoStream.ProfileInfo* ProfileInfoPtr(std.VideoProfileIterator* c)
     {
         return (PXCCapture.VideoStream.ProfileInfo*)*(int*)c;
     }
@@ -1198,18 +1198,18 @@ internal partial class Module1
         return (PXCImage*)result;
     }
 
-    internal static unsafe gh* StoreAudio(gh* c, PXCAudio* _Val)
+    internal static unsafe AudioSlot* StoreAudio(AudioSlot* c, PXCAudio* _Val)
     {
         *(int*)c = (int)_Val;
         return c;
     }
 
-    internal static unsafe PXCAudio** AudioSlot(gh* c)
+    internal static unsafe PXCAudio** AudioSlot(AudioSlot* c)
     {
         return (PXCAudio**)c;
     }
 
-    internal static unsafe PXCAudio* LoadAudio(gh* c)
+    internal static unsafe PXCAudio* LoadAudio(AudioSlot* c)
     {
         return (PXCAudio*)*(int*)c;
     }
@@ -1218,7 +1218,7 @@ internal partial class Module1
     /// Hands the stored pointer to the caller and clears the slot. LoadAudio leaves the slot as it
     /// is.
     /// </summary>
-    internal static unsafe PXCAudio* TakeAudio(gh* c)
+    internal static unsafe PXCAudio* TakeAudio(AudioSlot* c)
     {
         int result = *(int*)c;
         *(int*)c = 0;
@@ -1233,7 +1233,7 @@ internal partial class Module1
     {
     }
 
-    internal unsafe static void FreeProfileVectorAgain(std.fv* c)
+    internal unsafe static void FreeProfileVectorAgain(std.VideoProfileVector* c)
     {
         bool flag = *(int*)c != 0;
         if (flag)
@@ -1251,7 +1251,7 @@ internal partial class Module1
     /// <summary>
     /// Only the three fields are zeroed. _Al is not read.
     /// </summary>
-    internal static unsafe std.gy* ResetGyVector(std.gy* c, std.Allocator* _Al)
+    internal static unsafe std.VideoProfileVectorStorage* ResetVideoProfileVectorStorage(std.VideoProfileVectorStorage* c, std.Allocator* _Al)
     {
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -1259,11 +1259,11 @@ internal partial class Module1
         return c;
     }
 
-    internal static unsafe void NoOpGy(std.gy* c)
+    internal static unsafe void NoOpVideoProfileVectorStorage(std.VideoProfileVectorStorage* c)
     {
     }
 
-    internal unsafe static void FreeAudioProfileVectorAgain(std.fx* c)
+    internal unsafe static void FreeAudioProfileVectorAgain(std.AudioProfileVector* c)
     {
         bool flag = *(int*)c != 0;
         if (flag)
@@ -1278,7 +1278,7 @@ internal partial class Module1
         *(int*)((IntPtr)c + 8) = 0;
     }
 
-    internal static unsafe std.gz* ResetGzVector(std.gz* c, std.gi* _Al)
+    internal static unsafe std.AudioProfileVectorStorage* ResetAudioProfileVectorStorage(std.AudioProfileVectorStorage* c, std.AudioProfileAllocator* _Al)
     {
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -1286,22 +1286,22 @@ internal partial class Module1
         return c;
     }
 
-    internal static unsafe void NoOpGz(std.gz* c)
+    internal static unsafe void NoOpAudioProfileVectorStorage(std.AudioProfileVectorStorage* c)
     {
     }
 
-    internal static unsafe std.gi* ForwardGiRef(std.gi* c)
+    internal static unsafe std.AudioProfileAllocator* ForwardAudioProfileAllocatorRef(std.AudioProfileAllocator* c)
     {
         return c;
     }
 
     [SpecialName]
-    internal static unsafe std.gi* ForwardGiRef(std.gi* c, std.gi* _Other)
+    internal static unsafe std.AudioProfileAllocator* ForwardAudioProfileAllocatorRef(std.AudioProfileAllocator* c, std.AudioProfileAllocator* _Other)
     {
         return c;
     }
 
-    internal static unsafe void FreeStreamInfoVectorAgain(std.fy* c)
+    internal static unsafe void FreeStreamInfoVectorAgain(std.StreamInfoVector* c)
     {
         bool flag = *(int*)c != 0;
         if (flag)
@@ -1316,7 +1316,7 @@ internal partial class Module1
         *(int*)((IntPtr)c + 8) = 0;
     }
 
-    internal static unsafe std.ha* ResetHaVector(std.ha* c, std.gk* _Al)
+    internal static unsafe std.StreamInfoVectorStorage* ResetStreamInfoVectorStorage(std.StreamInfoVectorStorage* c, std.StreamInfoAllocator* _Al)
     {
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -1324,34 +1324,34 @@ internal partial class Module1
         return c;
     }
 
-    internal static unsafe void NoOpHa(std.ha* c)
+    internal static unsafe void NoOpStreamInfoVectorStorage(std.StreamInfoVectorStorage* c)
     {
     }
 
-    internal static unsafe std.gk* ForwardGkRef(std.gk* c)
+    internal static unsafe std.StreamInfoAllocator* ForwardStreamInfoAllocatorRef(std.StreamInfoAllocator* c)
     {
         return c;
     }
 
     [SpecialName]
-    internal static unsafe std.gk* ForwardGkRef(std.gk* c, std.gk* _Other)
+    internal static unsafe std.StreamInfoAllocator* ForwardStreamInfoAllocatorRef(std.StreamInfoAllocator* c, std.StreamInfoAllocator* _Other)
     {
         return c;
     }
 
-    internal static unsafe std.hb* BeginBufferIterator(std.fz* c, std.hb* d)
+    internal static unsafe std.BufferVectorIterator* BeginBufferIterator(std.BufferVector* c, std.BufferVectorIterator* d)
     {
         *(int*)d = *(int*)c;
         return d;
     }
 
-    internal static unsafe std.hb* EndBufferIterator(std.fz* c, std.hb* d)
+    internal static unsafe std.BufferVectorIterator* EndBufferIterator(std.BufferVector* c, std.BufferVectorIterator* d)
     {
         *(int*)d = *(int*)((IntPtr)c + 4);
         return d;
     }
 
-    internal static unsafe uint BufferCount(std.fz* c)
+    internal static unsafe uint BufferCount(std.BufferVector* c)
     {
         return (uint)((*(int*)((IntPtr)c + 4) - *(int*)c) / 24);
     }
@@ -1359,7 +1359,7 @@ internal partial class Module1
     /// <summary>
     /// Same order as FreeBufferVector: DestroyBufferRange on the range first, the delete after.
     /// </summary>
-    internal unsafe static void FreeBufferVectorAgain(std.fz* c)
+    internal unsafe static void FreeBufferVectorAgain(std.BufferVector* c)
     {
         bool flag = *(int*)c != 0;
         if (flag)
@@ -1367,7 +1367,7 @@ internal partial class Module1
             std._Container_base0* ptr = (std._Container_base0*)c;
             OrphanAllIterators(ptr);
             std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-            DestroyBufferRange(*(int*)c, *(int*)((IntPtr)c + 4), (std.gm*)((IntPtr)c + 12), tag);
+            DestroyBufferRange(*(int*)c, *(int*)((IntPtr)c + 4), (std.BufferAllocator*)((IntPtr)c + 12), tag);
             void* memBlock = (void*)*(int*)c;
             delete(memBlock);
         }
@@ -1376,7 +1376,7 @@ internal partial class Module1
         *(int*)((IntPtr)c + 8) = 0;
     }
 
-    internal unsafe static std.hc* ResetHcVector(std.hc* c, std.gm* _Al)
+    internal unsafe static std.BufferVectorStorage* ResetBufferVectorStorage(std.BufferVectorStorage* c, std.BufferAllocator* _Al)
     {
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -1384,39 +1384,39 @@ internal partial class Module1
         return c;
     }
 
-    internal unsafe static void NoOpHc(std.hc* c)
+    internal unsafe static void NoOpBufferVectorStorage(std.BufferVectorStorage* c)
     {
     }
 
-    internal unsafe static std.gm* ForwardGmRef(std.gm* c)
+    internal unsafe static std.BufferAllocator* ForwardBufferAllocatorRef(std.BufferAllocator* c)
     {
         return c;
     }
 
     [SpecialName]
-    internal unsafe static std.gm* ForwardGmRef(std.gm* c, std.gm* _Other)
+    internal unsafe static std.BufferAllocator* ForwardBufferAllocatorRef(std.BufferAllocator* c, std.BufferAllocator* _Other)
     {
         return c;
     }
 
-    internal unsafe static std.hd* BeginProfileListIterator(std.gb* c, std.hd* d)
+    internal unsafe static std.StreamProfileIterator* BeginProfileListIterator(std.StreamProfileVector* c, std.StreamProfileIterator* d)
     {
         *(int*)d = *(int*)c;
         return d;
     }
 
-    internal unsafe static std.hd* EndProfileListIterator(std.gb* c, std.hd* d)
+    internal unsafe static std.StreamProfileIterator* EndProfileListIterator(std.StreamProfileVector* c, std.StreamProfileIterator* d)
     {
         *(int*)d = *(int*)((IntPtr)c + 4);
         return d;
     }
 
-    internal static unsafe uint ProfileListCount(std.gb* c)
+    internal static unsafe uint ProfileListCount(std.StreamProfileVector* c)
     {
         return (uint)((*(int*)((IntPtr)c + 4) - *(int*)c) / 68);
     }
 
-    internal static unsafe void FreeProfileListVectorAgain(std.gb* c)
+    internal static unsafe void FreeProfileListVectorAgain(std.StreamProfileVector* c)
     {
         bool flag = *(int*)c != 0;
         if (flag)
@@ -1431,7 +1431,7 @@ internal partial class Module1
         *(int*)((IntPtr)c + 8) = 0;
     }
 
-    internal static unsafe std.he* ResetHeVector(std.he* c, std.go* _Al)
+    internal static unsafe std.StreamProfileVectorStorage* ResetStreamProfileVectorStorage(std.StreamProfileVectorStorage* c, std.StreamProfileAllocator* _Al)
     {
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -1439,17 +1439,17 @@ internal partial class Module1
         return c;
     }
 
-    internal static unsafe void NoOpHe(std.he* c)
+    internal static unsafe void NoOpStreamProfileVectorStorage(std.StreamProfileVectorStorage* c)
     {
     }
 
-    internal static unsafe std.go* ForwardGoRef(std.go* c)
+    internal static unsafe std.StreamProfileAllocator* ForwardStreamProfileAllocatorRef(std.StreamProfileAllocator* c)
     {
         return c;
     }
 
     [SpecialName]
-    internal static unsafe std.go* ForwardGoRef(std.go* c, std.go* _Other)
+    internal static unsafe std.StreamProfileAllocator* ForwardStreamProfileAllocatorRef(std.StreamProfileAllocator* c, std.StreamProfileAllocator* _Other)
     {
         return c;
     }

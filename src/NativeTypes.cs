@@ -32,7 +32,7 @@ public struct FrameCallbackPtr { }
 public struct SyncPointHolder { }
 public struct BoolHandle { }
 public struct ImageSlot { }
-public struct gh { }
+public struct AudioSlot { }
 public struct AudioStreamHandle { }
 public struct PointerVector { }
 public struct ContainerHeader { }

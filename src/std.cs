@@ -6,15 +6,21 @@ namespace std
     public struct AudioDescVector { }
     public struct AudioProfileAllocator { }
     public struct AudioProfileVector { }
+    public struct AudioProfileVectorStorage { }
     public struct BlockAllocator { }
+    public struct Buffer { }
+    public struct BufferAllocator { }
+    public struct BufferConstIterator { }
+    public struct BufferIterator { }
+    public struct BufferVector { }
+    public struct BufferVectorIterator { }
+    public struct BufferVectorStorage { }
     public struct ContainerBase { }
     public struct ContainerHolder { }
+    public struct DataDescAllocator { }
     public struct DataDescVector { }
     public struct DeviceInfoAllocator { }
     public struct DeviceInfoVector { }
-    public struct DiAllocator { }
-    public struct DkAllocator { }
-    public struct DmIterator { }
     public struct Int64Pair { }
     public struct Int64PairAllocator { }
     public struct Int64PairIterator { }
@@ -24,30 +30,48 @@ namespace std
     public struct IntAllocatorRef { }
     public struct IntComparer { }
     public struct IntComparerHolder { }
+    public struct IntConstIterator { }
     public struct IntFloatPair { }
     public struct IntIterator { }
-    public struct IntRefA { }
     public struct IntTree { }
+    public struct IntTreeBase { }
+    public struct IntTreeConstIterator { }
     public struct IntTreeInsertResult { }
+    public struct IntTreeIterator { }
+    public struct IntTreeNodeAllocator { }
     public struct IntTreeNodeSource { }
     public struct IntTreeValue { public struct _Node { } }
+    public struct IntVector { }
+    public struct IntVectorAllocator { }
+    public struct IntVectorStorage { }
     public struct LinkedList { }
+    public struct List { public struct _Node { } }
     public struct ListAllocator { }
+    public struct ListConstIterator { }
     public struct ListHead { }
-    public struct NodeIterator2 { }
-    public struct NodeSlot { }
+    public struct ListIterator { }
     public struct NodeValue { }
     public struct PointerAllocator { }
     public struct PropertyPair { }
+    public struct SampleEntry { }
+    public struct SampleEntryAllocator { }
+    public struct SampleList { }
+    public struct SampleListIterator { }
+    public struct SampleListStorage { }
     public struct StreamInfoAllocator { }
     public struct StreamInfoVector { }
-    public struct Tree { public struct _Node { } }
+    public struct StreamInfoVectorStorage { }
+    public struct StreamProfileAllocator { }
+    public struct StreamProfileIterator { }
+    public struct StreamProfileVector { }
+    public struct StreamProfileVectorStorage { }
     public struct TreeIteratorBase { }
     public struct UIntAllocator { }
     public struct UIntComparer { }
     public struct UIntComparerHolder { }
     public struct UIntPair { }
     public struct UIntPairAllocator { }
+    public struct UIntPairMap { }
     public struct UIntPairTree { }
     public struct UIntPairValue { }
     public struct UIntTreeBase { }
@@ -55,67 +79,18 @@ namespace std
     public struct UIntTreeIterator { }
     public struct UIntTreeNodeAllocator { }
     public struct UIntTreeValue { public struct _Node { } }
+    public struct VideoProfileIterator { }
     public struct VideoProfileVector { }
+    public struct VideoProfileVectorStorage { }
+    public struct gf { }
+    public struct gs { }
+    public struct gx { }
+    public struct hg { }
+    public struct iu { }
+    public struct jw { }
     public struct _Container_base0 { }
     public struct _Container_proxy { }
     public struct _Iterator_base12 { }
     public struct _Nonscalar_ptr_iterator_tag { }
     public struct _Scalar_ptr_iterator_tag { }
-    public struct dy { }
-    public struct fn { }
-    public struct fo { }
-    public struct fv { }
-    public struct fw { }
-    public struct fx { }
-    public struct fy { }
-    public struct fz { }
-    public struct ga { }
-    public struct gb { }
-    public struct gd { }
-    public struct ge { }
-    public struct gf { }
-    public struct gi { }
-    public struct gk { }
-    public struct gm { }
-    public struct go { }
-    public struct gq { }
-    public struct gs { }
-    public struct gt { }
-    public struct gx { }
-    public struct gy { }
-    public struct gz { }
-    public struct ha { }
-    public struct hb { }
-    public struct hc { }
-    public struct hd { }
-    public struct he { }
-    public struct hg { }
-    public struct hm { }
-    public struct iu { }
-    public struct iv { }
-    public struct iw { }
-    public struct ix { }
-    public struct iy { }
-    public struct jf { }
-    public struct jg { }
-    public struct jh { }
-    public struct ji { }
-    public struct jj { }
-    public struct jk { }
-    public struct jn { }
-    public struct jo { }
-    public struct jq { }
-    public struct jr { }
-    public struct jt { }
-    public struct ju { public struct _Node { } }
-    public struct jv { }
-    public struct jw { }
-    public struct jz { public struct _Node { } }
-    public struct ka { }
-    public struct kb { }
-    public struct kc { }
-    public struct kg { }
-    public struct kh { }
-    public struct ki { }
-    public struct kj { }
 }
