@@ -33,8 +33,7 @@ internal partial class Module1
         bool flag = false;
         try
         {
-            bool flag2 = _Ptr == null;
-            if (flag2)
+            if (_Ptr == null)
             {
                 flag = true;
             }
@@ -46,8 +45,7 @@ internal partial class Module1
         }
         finally
         {
-            bool flag3 = !flag;
-            if (flag3)
+            if (!flag)
             {
                 delete((void*)ptr, ptr2);
             }
@@ -62,8 +60,7 @@ internal partial class Module1
         bool flag = false;
         try
         {
-            bool flag2 = _Ptr == null;
-            if (flag2)
+            if (_Ptr == null)
             {
                 flag = true;
             }
@@ -75,8 +72,7 @@ internal partial class Module1
         }
         finally
         {
-            bool flag3 = !flag;
-            if (flag3)
+            if (!flag)
             {
                 delete((void*)ptr, ptr2);
             }
@@ -113,13 +109,10 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void FreeVector(std.IntVector* c)
     {
-        bool flag = *(int*)c != 0;
-        if (flag)
+        if (*(int*)c != 0)
         {
-            std._Container_base0* ptr = (std._Container_base0*)c;
-            OrphanAllIterators(ptr);
-            void* memBlock = (void*)*(int*)c;
-            delete(memBlock);
+            OrphanAllIterators((std._Container_base0*)c);
+            delete((void*)*(int*)c);
         }
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -132,26 +125,20 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void MoveVectorFrom(std.IntVector* c, std.IntVector* _Right)
     {
-        bool flag = (IntPtr)c != (IntPtr)_Right;
-        if (flag)
+        if ((IntPtr)c != (IntPtr)_Right)
         {
             // Any block c already holds is released first, so c never leaks its old storage.
-            bool flag2 = *(int*)c != 0;
-            if (flag2)
+            if (*(int*)c != 0)
             {
-                std._Container_base0* ptr = (std._Container_base0*)c;
-                OrphanAllIterators(ptr);
-                void* memBlock = (void*)*(int*)c;
-                delete(memBlock);
+                OrphanAllIterators((std._Container_base0*)c);
+                delete((void*)*(int*)c);
             }
             *(int*)c = 0;
             *(int*)((IntPtr)c + 4) = 0;
             *(int*)((IntPtr)c + 8) = 0;
             // After the release, the three fields are copied from _Right and _Right is zeroed.
             // Only c then owns the block, and freeing _Right later does nothing.
-            std._Container_base0* ptr2 = (std._Container_base0*)c;
-            std._Container_base0* ptr3 = (std._Container_base0*)_Right;
-            SwapIteratorLists(ptr2, ptr3);
+            SwapIteratorLists((std._Container_base0*)c, (std._Container_base0*)_Right);
             *(int*)c = *(int*)_Right;
             *(int*)((IntPtr)c + 4) = *(int*)((IntPtr)_Right + 4);
             *(int*)((IntPtr)c + 8) = *(int*)((IntPtr)_Right + 8);
@@ -166,13 +153,10 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void ClearVector(std.IntVector* c)
     {
-        bool flag = *(int*)c != 0;
-        if (flag)
+        if (*(int*)c != 0)
         {
-            std._Container_base0* ptr = (std._Container_base0*)c;
-            OrphanAllIterators(ptr);
-            void* memBlock = (void*)*(int*)c;
-            delete(memBlock);
+            OrphanAllIterators((std._Container_base0*)c);
+            delete((void*)*(int*)c);
         }
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -219,8 +203,7 @@ internal partial class Module1
             // the storage. Example: begin 0x1000 and _Val 0x1008 give index 2.
             int index = (int)_Val - *(int*)c >> 2;
             // Growth is requested only when end has reached capacity end.
-            bool flag2 = (int)last == *(int*)((IntPtr)c + 8);
-            if (flag2)
+            if ((int)last == *(int*)((IntPtr)c + 8))
             {
                 ReserveInts(c, 1u);
             }
@@ -232,8 +215,7 @@ internal partial class Module1
             // delete in finally runs only if the copy raised.
             try
             {
-                bool flag4 = ptr3 == null;
-                if (flag4)
+                if (ptr3 == null)
                 {
                     flag3 = true;
                 }
@@ -245,8 +227,7 @@ internal partial class Module1
             }
             finally
             {
-                bool flag5 = !flag3;
-                if (flag5)
+                if (!flag3)
                 {
                     delete((void*)ptr2, ptr3);
                 }
@@ -257,8 +238,7 @@ internal partial class Module1
         {
             // Same capacity check for a value that lives outside this vector, which can be read
             // directly.
-            bool flag6 = (int)last == *(int*)((IntPtr)c + 8);
-            if (flag6)
+            if ((int)last == *(int*)((IntPtr)c + 8))
             {
                 ReserveInts(c, 1u);
             }
@@ -267,8 +247,7 @@ internal partial class Module1
             bool flag7 = false;
             try
             {
-                bool flag8 = ptr3 == null;
-                if (flag8)
+                if (ptr3 == null)
                 {
                     flag7 = true;
                 }
@@ -280,8 +259,7 @@ internal partial class Module1
             }
             finally
             {
-                bool flag9 = !flag7;
-                if (flag9)
+                if (!flag7)
                 {
                     delete((void*)ptr, ptr3);
                 }
@@ -343,8 +321,7 @@ internal partial class Module1
         bool flag = false;
         try
         {
-            bool flag2 = _Pdest == null;
-            if (flag2)
+            if (_Pdest == null)
             {
                 flag = true;
             }
@@ -357,8 +334,7 @@ internal partial class Module1
         }
         finally
         {
-            bool flag3 = !flag;
-            if (flag3)
+            if (!flag)
             {
                 delete((void*)ptr, (void*)_Pdest);
             }
@@ -371,8 +347,7 @@ internal partial class Module1
         bool flag = false;
         try
         {
-            bool flag2 = _Pdest == null;
-            if (flag2)
+            if (_Pdest == null)
             {
                 flag = true;
             }
@@ -390,8 +365,7 @@ internal partial class Module1
         }
         finally
         {
-            bool flag3 = !flag;
-            if (flag3)
+            if (!flag)
             {
                 delete((void*)ptr, (void*)_Pdest);
             }
@@ -400,13 +374,10 @@ internal partial class Module1
 
     internal static unsafe void DestroyVectorAt(std.IntVectorAllocator* _Alval, std.IntVector* _Pdest)
     {
-        bool flag = *(int*)_Pdest != 0;
-        if (flag)
+        if (*(int*)_Pdest != 0)
         {
-            std._Container_base0* ptr = (std._Container_base0*)_Pdest;
-            OrphanAllIterators(ptr);
-            void* memBlock = (void*)*(int*)_Pdest;
-            delete(memBlock);
+            OrphanAllIterators((std._Container_base0*)_Pdest);
+            delete((void*)*(int*)_Pdest);
         }
         *(int*)_Pdest = 0;
         *(int*)((IntPtr)_Pdest + 4) = 0;
@@ -420,8 +391,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void FillIntRange(int* _Dest, uint _Count, int* _Val)
     {
-        bool flag = _Count > 0u;
-        if (flag)
+        if (_Count > 0u)
         {
             uint num;
             do
@@ -525,8 +495,7 @@ internal partial class Module1
         bool flag = false;
         try
         {
-            bool flag2 = _Pdest == null;
-            if (flag2)
+            if (_Pdest == null)
             {
                 flag = true;
             }
@@ -538,8 +507,7 @@ internal partial class Module1
         }
         finally
         {
-            bool flag3 = !flag;
-            if (flag3)
+            if (!flag)
             {
                 delete((void*)ptr, (void*)_Pdest);
             }
@@ -552,8 +520,7 @@ internal partial class Module1
         bool flag = false;
         try
         {
-            bool flag2 = _Ptr == null;
-            if (flag2)
+            if (_Ptr == null)
             {
                 flag = true;
             }
@@ -566,8 +533,7 @@ internal partial class Module1
         }
         finally
         {
-            bool flag3 = !flag;
-            if (flag3)
+            if (!flag)
             {
                 delete((void*)ptr, (void*)_Ptr);
             }
@@ -580,8 +546,7 @@ internal partial class Module1
         bool flag = false;
         try
         {
-            bool flag2 = _Ptr == null;
-            if (flag2)
+            if (_Ptr == null)
             {
                 flag = true;
             }
@@ -598,8 +563,7 @@ internal partial class Module1
         }
         finally
         {
-            bool flag3 = !flag;
-            if (flag3)
+            if (!flag)
             {
                 delete((void*)ptr, (void*)_Ptr);
             }
@@ -608,13 +572,10 @@ internal partial class Module1
 
     internal static unsafe void DestroyVectorPtrAt(std.IntVectorAllocator* c, std.IntVector* _Ptr)
     {
-        bool flag = *(int*)_Ptr != 0;
-        if (flag)
+        if (*(int*)_Ptr != 0)
         {
-            std._Container_base0* ptr = (std._Container_base0*)_Ptr;
-            OrphanAllIterators(ptr);
-            void* memBlock = (void*)*(int*)_Ptr;
-            delete(memBlock);
+            OrphanAllIterators((std._Container_base0*)_Ptr);
+            delete((void*)*(int*)_Ptr);
         }
         *(int*)_Ptr = 0;
         *(int*)((IntPtr)_Ptr + 4) = 0;
@@ -627,8 +588,7 @@ internal partial class Module1
         bool flag = false;
         try
         {
-            bool flag2 = _Ptr == null;
-            if (flag2)
+            if (_Ptr == null)
             {
                 flag = true;
             }
@@ -640,8 +600,7 @@ internal partial class Module1
         }
         finally
         {
-            bool flag3 = !flag;
-            if (flag3)
+            if (!flag)
             {
                 delete((void*)ptr, (void*)_Ptr);
             }
@@ -676,13 +635,10 @@ internal partial class Module1
 
     internal static unsafe void DestroyVectorStorage(std.IntVector* _Ptr)
     {
-        bool flag = *(int*)_Ptr != 0;
-        if (flag)
+        if (*(int*)_Ptr != 0)
         {
-            std._Container_base0* ptr = (std._Container_base0*)_Ptr;
-            OrphanAllIterators(ptr);
-            void* memBlock = (void*)*(int*)_Ptr;
-            delete(memBlock);
+            OrphanAllIterators((std._Container_base0*)_Ptr);
+            delete((void*)*(int*)_Ptr);
         }
         *(int*)_Ptr = 0;
         *(int*)((IntPtr)_Ptr + 4) = 0;
@@ -695,19 +651,15 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void* ReleaseVectorMemory(std.IntVector* c, uint __flags)
     {
-        bool flag = *(int*)c != 0;
-        if (flag)
+        if (*(int*)c != 0)
         {
-            std._Container_base0* ptr = (std._Container_base0*)c;
-            OrphanAllIterators(ptr);
-            void* memBlock = (void*)*(int*)c;
-            delete(memBlock);
+            OrphanAllIterators((std._Container_base0*)c);
+            delete((void*)*(int*)c);
         }
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
         *(int*)((IntPtr)c + 8) = 0;
-        bool flag2 = (__flags & 1u) > 0u;
-        if (flag2)
+        if ((__flags & 1u) > 0u)
         {
             delete(c);
         }
@@ -816,8 +768,7 @@ internal partial class Module1
     {
         *(int*)((IntPtr)c + 36) = 1;
         uint handle = (uint)(*(int*)((IntPtr)c + 40));
-        bool flag = handle != uint.MaxValue;
-        if (flag)
+        if (handle != uint.MaxValue)
         {
             // The flag at +36 is written before this wait. The wait has no timeout (uint.MaxValue
             // is INFINITE), so the call blocks until the thread handle is signalled. Called from
@@ -860,13 +811,10 @@ internal partial class Module1
 
     internal static unsafe void FreeProfileVector(std.VideoProfileVector* c)
     {
-        bool flag = *(int*)c != 0;
-        if (flag)
+        if (*(int*)c != 0)
         {
-            std._Container_base0* ptr = (std._Container_base0*)c;
-            OrphanAllIterators(ptr);
-            void* memBlock = (void*)*(int*)c;
-            delete(memBlock);
+            OrphanAllIterators((std._Container_base0*)c);
+            delete((void*)*(int*)c);
         }
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -913,13 +861,10 @@ internal partial class Module1
 
     internal static unsafe void FreeAudioProfileVector(std.AudioProfileVector* c)
     {
-        bool flag = *(int*)c != 0;
-        if (flag)
+        if (*(int*)c != 0)
         {
-            std._Container_base0* ptr = (std._Container_base0*)c;
-            OrphanAllIterators(ptr);
-            void* memBlock = (void*)*(int*)c;
-            delete(memBlock);
+            OrphanAllIterators((std._Container_base0*)c);
+            delete((void*)*(int*)c);
         }
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -948,13 +893,10 @@ internal partial class Module1
 
     internal static unsafe void FreeStreamInfoVector(std.StreamInfoVector* c)
     {
-        bool flag = *(int*)c != 0;
-        if (flag)
+        if (*(int*)c != 0)
         {
-            std._Container_base0* ptr = (std._Container_base0*)c;
-            OrphanAllIterators(ptr);
-            void* memBlock = (void*)*(int*)c;
-            delete(memBlock);
+            OrphanAllIterators((std._Container_base0*)c);
+            delete((void*)*(int*)c);
         }
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -987,15 +929,12 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void FreeBufferVector(std.BufferVector* c)
     {
-        bool flag = *(int*)c != 0;
-        if (flag)
+        if (*(int*)c != 0)
         {
-            std._Container_base0* ptr = (std._Container_base0*)c;
-            OrphanAllIterators(ptr);
+            OrphanAllIterators((std._Container_base0*)c);
             std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
             DestroyBufferRange(*(int*)c, *(int*)((IntPtr)c + 4), (std.BufferAllocator*)((IntPtr)c + 12), tag);
-            void* memBlock = (void*)*(int*)c;
-            delete(memBlock);
+            delete((void*)*(int*)c);
         }
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -1018,13 +957,10 @@ internal partial class Module1
 
     internal static unsafe void FreeProfileListVector(std.StreamProfileVector* c)
     {
-        bool flag = *(int*)c != 0;
-        if (flag)
+        if (*(int*)c != 0)
         {
-            std._Container_base0* ptr = (std._Container_base0*)c;
-            OrphanAllIterators(ptr);
-            void* memBlock = (void*)*(int*)c;
-            delete(memBlock);
+            OrphanAllIterators((std._Container_base0*)c);
+            delete((void*)*(int*)c);
         }
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -1063,13 +999,10 @@ internal partial class Module1
 
     internal static unsafe void FreeDeviceInfoVector(std.DeviceInfoVector* c)
     {
-        bool flag = *(int*)c != 0;
-        if (flag)
+        if (*(int*)c != 0)
         {
-            std._Container_base0* ptr = (std._Container_base0*)c;
-            OrphanAllIterators(ptr);
-            void* memBlock = (void*)*(int*)c;
-            delete(memBlock);
+            OrphanAllIterators((std._Container_base0*)c);
+            delete((void*)*(int*)c);
         }
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -1100,15 +1033,13 @@ internal partial class Module1
     internal static unsafe void DecrementContainerSize(std.Buffer* c)
     {
         uint size = (uint)(*(int*)((IntPtr)c + 16));
-        bool flag = size != 0u;
-        if (flag)
+        if (size != 0u)
         {
             *(int*)((IntPtr)c + 12) = *(int*)((IntPtr)c + 12) + 1;
             uint condition = (uint)(*(int*)((IntPtr)c + 12));
             // The start index wraps to 0 once it reaches twice the value at +8. Example: with 4 at
             // +8 and a start of 7, the start becomes 8, and since 8 >= 8 it is reset to 0.
-            bool flag2 = (uint)(*(int*)((IntPtr)c + 8) << 1) <= condition;
-            if (flag2)
+            if ((uint)(*(int*)((IntPtr)c + 8) << 1) <= condition)
             {
                 *(int*)((IntPtr)c + 12) = 0;
             }
@@ -1116,8 +1047,7 @@ internal partial class Module1
             *(int*)((IntPtr)c + 16) = (int)num;
             // When the last element goes, the start returns to 0, so an empty container always
             // begins at index 0.
-            bool flag3 = num == 0u;
-            if (flag3)
+            if (num == 0u)
             {
                 *(int*)((IntPtr)c + 12) = 0;
             }
@@ -1235,13 +1165,10 @@ internal partial class Module1
 
     internal unsafe static void FreeProfileVectorAgain(std.VideoProfileVector* c)
     {
-        bool flag = *(int*)c != 0;
-        if (flag)
+        if (*(int*)c != 0)
         {
-            std._Container_base0* ptr = (std._Container_base0*)c;
-            OrphanAllIterators(ptr);
-            void* memBlock = (void*)*(int*)c;
-            delete(memBlock);
+            OrphanAllIterators((std._Container_base0*)c);
+            delete((void*)*(int*)c);
         }
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -1265,13 +1192,10 @@ internal partial class Module1
 
     internal unsafe static void FreeAudioProfileVectorAgain(std.AudioProfileVector* c)
     {
-        bool flag = *(int*)c != 0;
-        if (flag)
+        if (*(int*)c != 0)
         {
-            std._Container_base0* ptr = (std._Container_base0*)c;
-            OrphanAllIterators(ptr);
-            void* memBlock = (void*)*(int*)c;
-            delete(memBlock);
+            OrphanAllIterators((std._Container_base0*)c);
+            delete((void*)*(int*)c);
         }
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -1303,13 +1227,10 @@ internal partial class Module1
 
     internal static unsafe void FreeStreamInfoVectorAgain(std.StreamInfoVector* c)
     {
-        bool flag = *(int*)c != 0;
-        if (flag)
+        if (*(int*)c != 0)
         {
-            std._Container_base0* ptr = (std._Container_base0*)c;
-            OrphanAllIterators(ptr);
-            void* memBlock = (void*)*(int*)c;
-            delete(memBlock);
+            OrphanAllIterators((std._Container_base0*)c);
+            delete((void*)*(int*)c);
         }
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -1361,15 +1282,12 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void FreeBufferVectorAgain(std.BufferVector* c)
     {
-        bool flag = *(int*)c != 0;
-        if (flag)
+        if (*(int*)c != 0)
         {
-            std._Container_base0* ptr = (std._Container_base0*)c;
-            OrphanAllIterators(ptr);
+            OrphanAllIterators((std._Container_base0*)c);
             std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
             DestroyBufferRange(*(int*)c, *(int*)((IntPtr)c + 4), (std.BufferAllocator*)((IntPtr)c + 12), tag);
-            void* memBlock = (void*)*(int*)c;
-            delete(memBlock);
+            delete((void*)*(int*)c);
         }
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
@@ -1418,13 +1336,10 @@ internal partial class Module1
 
     internal static unsafe void FreeProfileListVectorAgain(std.StreamProfileVector* c)
     {
-        bool flag = *(int*)c != 0;
-        if (flag)
+        if (*(int*)c != 0)
         {
-            std._Container_base0* ptr = (std._Container_base0*)c;
-            OrphanAllIterators(ptr);
-            void* memBlock = (void*)*(int*)c;
-            delete(memBlock);
+            OrphanAllIterators((std._Container_base0*)c);
+            delete((void*)*(int*)c);
         }
         *(int*)c = 0;
         *(int*)((IntPtr)c + 4) = 0;
