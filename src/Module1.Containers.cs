@@ -545,7 +545,7 @@ internal partial class Module1
 
 	internal unsafe static std.ContainerHolder* ResetContainerPair(std.ContainerHolder* self)
 	{
-		ClearContainerBase((std.ContainerBase*)self);
+		ResetContainerBase((std.ContainerBase*)self);
 		return self;
 	}
 

@@ -31,16 +31,6 @@ internal partial class Module1
         NativeModule.Delete((void*)ptr);
     }
 
-    internal static unsafe void* AllocateMemory(uint size)
-    {
-        return @new(size);
-    }
-
-    internal static unsafe void FreeMemory(uint ptr)
-    {
-        delete((void*)ptr);
-    }
-
     /// <summary>
     /// This build keeps no iterator lists, so there is nothing to orphan before a block is freed.
     /// </summary>
@@ -57,11 +47,6 @@ internal partial class Module1
 
     // A container or iterator base starts with no proxy and no node: its first slot is zero.
     internal static unsafe void ResetContainerBase(std.ContainerBase* c)
-    {
-        *(int*)c = 0;
-    }
-
-    internal static unsafe void ClearContainerBase(std.ContainerBase* c)
     {
         *(int*)c = 0;
     }

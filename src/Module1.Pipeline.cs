@@ -166,7 +166,7 @@ internal partial class Module1
             num = -1;
         }
         int num2;
-        void* value = AllocateMemory((uint)num);
+        void* value = @new((uint)num);
         *(int*)(void*)self = (int)value;
         // Slots are zeroed only when the allocation succeeded. On failure the array pointer stays
         // null while the size field still holds the requested count.
@@ -197,12 +197,12 @@ internal partial class Module1
         uint num = (uint)(*(int*)(void*)self);
         if (num != 0u)
         {
-            FreeMemory(num);
+            delete((void*)num);
         }
         num = (uint)(*(int*)((IntPtr)(void*)self + 4));
         if (num != 0u)
         {
-            FreeMemory(num);
+            delete((void*)num);
         }
     }
 
